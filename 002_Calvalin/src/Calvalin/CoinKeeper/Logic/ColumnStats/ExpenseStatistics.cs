@@ -1,0 +1,14 @@
+using System.Collections.Generic;
+using Calvalin.CoinKeeper.Data;
+
+namespace Calvalin.CoinKeeper.Logic.ColumnStats
+{
+	/// <summary>
+	/// Holds per-point expense values for a chart; Average is null when no average applies.
+	/// </summary>
+	public class ExpenseStatistics
+	{
+		public IList<OneValueStatistics> Values;
+		public decimal? Average;
+	}
+}
