@@ -125,7 +125,7 @@ namespace Calvalin.CoinKeeper.Logic
         public void AppRestore()
         {
             RequestPasscodeIfNeeded();
-            _syncService.Synchronize();
+            _syncService.Synchronize(null, false);
             _notificationService.UpdateRecurringNotifications();
             // On resume, synchronization, notifications and exchange rates are refreshed whether
             // or not the passcode has been entered.
@@ -249,7 +249,7 @@ namespace Calvalin.CoinKeeper.Logic
                 newPeriodForStatistics != _settingsService.PeriodForStatistics)
             {
                 _applicationService.ChangeBudgetingPeriods(newDurationOfPeriod, newPeriodStartsAt, newPeriodForStatistics);
-                _syncService.Synchronize();
+                _syncService.Synchronize(null, false);
             }
         }
 
@@ -270,7 +270,7 @@ namespace Calvalin.CoinKeeper.Logic
 
         public void ChangeBudgetVisibility(Visibility budgetVisibility)
         {
-            _settingsService.ShowBudgettingValuesInMainScreen = (budgetVisibility == Visibility.Show);
+            _settingsService.ShowBudgettingValuesInMainScreen = (budgetVisibility == Visibility.Visible);
             _settingsService.Save();
 
             if (BudgetVisibilityChanged != null)
@@ -283,7 +283,7 @@ namespace Calvalin.CoinKeeper.Logic
         {
             // Transactions dated from the day after the last opening up to today were entered
             // ahead of time and only now affect category totals.
-            var transactions = _transactionService.GetForPeriod(_settingsService.LastOpenedDate.AddDays(1), DateTime.Today);
+            var transactions = _transactionService.GetForPeriod(_settingsService.LastOpenedDate.AddDays(1), DateTime.Today.AddDays(1));
             var updateList = new List<Category>();
             
             foreach (var transaction in transactions)
@@ -432,7 +432,7 @@ namespace Calvalin.CoinKeeper.Logic
 
             _dbService.CommitTransaction();
 
-            _syncService.Synchronize();
+            _syncService.Synchronize(null, false);
 
             // day check!
             if (_settingsService.DailyReportsEnabled)

@@ -313,7 +313,7 @@ namespace Calvalin.CoinKeeper.Logic
 
             // Transactions are redirected before the subcategory is deleted, so they survive under
             // the parent. Any other action value does nothing.
-            if (action == OnDeleteSubcategory.MoveTransactionsToParent)
+            if (action == OnDeleteSubcategory.MoveTransactionToParent)
             {
                 _transactionRepository.RedirectToParent(uid);
                 Delete(uid, false);
@@ -617,7 +617,7 @@ namespace Calvalin.CoinKeeper.Logic
         public decimal GetCurrentSpendings(DateTime date)
         {
             var periodStart = _budgetingPeriodsService.CreateBudgetingDateInterval(_budgetingPeriodsService.GetCurrentPeriodNumber(false), false).StartDateInclude;
-            var transactions = _transactionRepository.GetForPeriod(periodStart, DateTime.Today);
+            var transactions = _transactionRepository.GetForPeriod(periodStart, DateTime.Today.AddDays(1));
 
             var amount = 0M;
             foreach (var transaction in transactions)
@@ -823,7 +823,7 @@ namespace Calvalin.CoinKeeper.Logic
             var period = _budgetingPeriodsService.CreateBudgetingDateInterval(date, false);
             var start = period.StartDateInclude;
 
-            var transactions = _transactionRepository.GetForPeriod(start, date);
+            var transactions = _transactionRepository.GetForPeriod(start, date.AddDays(1));
 
             return transactions
                 .Where(transaction => transaction.DestinationUid == categoryUId)
@@ -838,7 +838,7 @@ namespace Calvalin.CoinKeeper.Logic
             var period = _budgetingPeriodsService.CreateBudgetingDateInterval(date, false);
             var start = period.StartDateInclude;
 
-            var transactions = _transactionRepository.GetForPeriod(start, date);
+            var transactions = _transactionRepository.GetForPeriod(start, date.AddDays(1));
 
             return transactions
                 .Where(transaction => transaction.SourceUid == categoryUId)

@@ -1,7 +1,7 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using Calvalin.SQLite;
+using SQLite;
 using Calvalin.CoinKeeper.Data;
 using System.IO;
 using Environment = System.Environment;

@@ -484,7 +484,7 @@ namespace Calvalin.CoinKeeper.Logic
                 // The current period counts as past only if it already has a transaction between
                 // its start and today. Otherwise it is treated as future, so it can receive a
                 // forecast instead of a partial value.
-                return _transactionRepository.GetForPeriod(dateInterval.StartDateInclude, today).Any() ? ColumnStatPeriodType.PastLastNonFull : ColumnStatPeriodType.Future;
+                return _transactionRepository.GetForPeriod(dateInterval.StartDateInclude, today.AddDays(1)).Any() ? ColumnStatPeriodType.PastLastNonFull : ColumnStatPeriodType.Future;
             }
             if (earliestTransactionDate <= dateInterval.StartDateInclude && dateInterval.EndDateInclude < today)
             {

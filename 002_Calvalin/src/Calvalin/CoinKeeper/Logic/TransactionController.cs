@@ -400,7 +400,7 @@ namespace Calvalin.CoinKeeper.Logic
                     new List<Category>());
                 // Sync, budget and notifications run only after commit, so they see the saved
                 // state.
-                _syncService.Synchronize();
+                _syncService.Synchronize(null, false);
                 _applicationService.UpdateBudget();
 
                 // Set when the previous operation came before today, for example a first entry of
@@ -549,7 +549,7 @@ namespace Calvalin.CoinKeeper.Logic
                 _applicationService.OnCategoriesUpdated(new List<Category>(),
                     new List<Category>() { sourceCategory, parentCategory == null ? destinationCategory : parentCategory },
                     new List<Category>());
-                _syncService.Synchronize();
+                _syncService.Synchronize(null, false);
                 _applicationService.UpdateBudget();
 
                 if (lastOperation < DateTime.Now.Date)
@@ -648,7 +648,7 @@ namespace Calvalin.CoinKeeper.Logic
 			_applicationService.OnCategoriesUpdated(new List<Category>(),
 				new List<Category>() { sourceCategory, destParentCategory == null? destinationCategory : destParentCategory },
                 new List<Category>());
-			_syncService.Synchronize();
+			_syncService.Synchronize(null, false);
 
 			// onDelete runs after commit and sync but before the budget update.
 			if (onDelete != null)

@@ -118,7 +118,7 @@ namespace Calvalin.CoinKeeper.Logic.License
 						return false;
 					}
 
-					if (this._license.LicenseType == LicenseType.Full) {
+					if (this._license.LicenseType == LicenseType.Unlimited) {
 						this.UpdateLicenseDate ();
 
 						return true;
@@ -151,7 +151,7 @@ namespace Calvalin.CoinKeeper.Logic.License
 			get
 			{
 				lock (this._sync) {
-					if (this._logic.SettingsService.ShareBonusStatus != ShareBonusStatusEnum.Initial) {
+					if (this._logic.SettingsService.ShareBonusStatus != ShareBonusStatusEnum.NotUsed) {
 						return false;
 					}
 					if (!this.HasLicense) {

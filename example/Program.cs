@@ -1,0 +1,105 @@
+using System;
+using System.Collections.Generic;
+using System.Threading;
+using Calvalin.CoinKeeper.Data;
+using Calvalin.CoinKeeper.Logic;
+
+namespace Calvalin.Example
+{
+    /// <summary>
+    /// Does the app's part at launch: the host's services, LogicI, the start and the first screen.
+    /// </summary>
+    public class Program
+    {
+        public static void Main(string[] args)
+        {
+            var logic = new LogicI();
+            logic.Init(new ConsoleAnalytics(), new ConsoleNotifications());
+
+            var app = logic.ApplicationController;
+            var started = new ManualResetEvent(false);
+            app.AppStartCompleted += delegate { Console.WriteLine("App start completed"); started.Set(); };
+            app.LogicMigrationStarted += delegate { Console.WriteLine("Migration started"); };
+            app.LogicMigrationCompleted += delegate { Console.WriteLine("Migration completed"); };
+            app.BudgetUpdated += delegate(BudgetData budget) { Console.WriteLine("Budget updated"); };
+            app.CategoriesUpdated += delegate(IList<Category> created, IList<Category> updated, IList<Category> deleted)
+            {
+                Console.WriteLine("Categories updated");
+            };
+            app.ShowDayCheck += delegate(DateTime date, DayStatistics dayStats)
+            {
+                Console.WriteLine("Day report for {0:d}: {1}", date, logic.CurrencyService.FormatAmountForDayStatistics(dayStats.TotalAmount));
+            };
+            app.ShowPasscodeRequest += delegate { Console.WriteLine("Passcode requested"); };
+
+            app.AppStart();
+            started.WaitOne(TimeSpan.FromSeconds(30));
+            app.AppRestore();
+
+            Console.WriteLine("Licence valid: {0}", logic.LicenseManager.IsValid);
+            var budget = app.GetCurrentBudget();
+            var currency = logic.CurrencyService;
+            Console.WriteLine("Budget: {0} of {1} spent, {2} left, balance {3}",
+                currency.FormatAmountForBottomBar(budget.CurrentSpendings),
+                currency.FormatAmountForBottomBar(budget.ExpenseBudget),
+                currency.FormatAmountForBottomBar(budget.RestExpenseBudget),
+                currency.FormatAmountForBottomBar(budget.CurrentBalance));
+
+            var categories = logic.CategoryController;
+            foreach (CategoryTypesEnum type in new[] { CategoryTypesEnum.Income, CategoryTypesEnum.Account, CategoryTypesEnum.Expense, CategoryTypesEnum.Goal })
+            {
+                Console.WriteLine("{0}:", type);
+                foreach (var category in categories.GetByType(type))
+                {
+                    Console.WriteLine("  {0} {1}", category.Name, categories.AmountDescription(category.Uid, AmountDescriptionMode.AmountOnly));
+                }
+            }
+        }
+    }
+
+    public class ConsoleAnalytics : IAnalyticsService
+    {
+        public void TrackPage(AppAnalyticsPageEnum page, string added = "")
+        {
+            Console.WriteLine("Analytics: page {0} {1}", page, added);
+        }
+
+        public void TrackNewUser(bool autoBudget, DateTime firstLaunchDate)
+        {
+            Console.WriteLine("Analytics: new user {0} {1:d}", autoBudget, firstLaunchDate);
+        }
+
+        public void LogEvent(AppAnalyticsEventEnum eventName, Dictionary<string, string> param)
+        {
+            Console.WriteLine("Analytics: event {0}", eventName);
+        }
+
+        public void LogTimedEvent(AppAnalyticsEventEnum eventName, Dictionary<string, string> param = null)
+        {
+            Console.WriteLine("Analytics: timed event {0}", eventName);
+        }
+
+        public void EndTimedEvent(AppAnalyticsEventEnum eventName, Dictionary<string, string> param = null)
+        {
+            Console.WriteLine("Analytics: end of timed event {0}", eventName);
+        }
+    }
+
+    public class ConsoleNotifications : INotificationService
+    {
+        public void UpdateRecurringNotifications()
+        {
+            Console.WriteLine("Notifications: recurring reminders updated");
+        }
+
+        public void UpdateMissedNotifications()
+        {
+            Console.WriteLine("Notifications: missed-day reminders updated");
+        }
+
+        public void ChangeMissedNotificationsLanguage()
+        {
+            Console.WriteLine("Notifications: missed-day reminders language changed");
+        }
+    }
+}
