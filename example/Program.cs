@@ -45,11 +45,25 @@ namespace Calvalin.Example
                 currency.FormatAmountForBottomBar(budget.RestExpenseBudget),
                 currency.FormatAmountForBottomBar(budget.CurrentBalance));
 
-            var categories = logic.CategoryController;
-            foreach (CategoryTypesEnum type in new[] { CategoryTypesEnum.Income, CategoryTypesEnum.Account, CategoryTypesEnum.Expense, CategoryTypesEnum.Goal })
+            var euroRate = currency.CurrencyRates["EUR"];
+            for (int i = 0; i < 100 && currency.CurrencyRates["EUR"] == euroRate; i++)
             {
-                Console.WriteLine("{0}:", type);
-                foreach (var category in categories.GetByType(type))
+                Thread.Sleep(100);
+            }
+            Console.WriteLine("1 EUR = {0} USD", currency.ConvertToAnotherCurrency(1, "EUR", "USD"));
+
+            var categories = logic.CategoryController;
+            var lists = new Dictionary<string, IList<Category>>
+            {
+                { "Incomes", categories.GetIncomes() },
+                { "Accounts", categories.GetAccounts() },
+                { "Expenses", categories.GetExpenses() },
+                { "Goals", categories.GetGoals() }
+            };
+            foreach (var list in lists)
+            {
+                Console.WriteLine("{0}: {1}", list.Key, list.Value.Count);
+                foreach (var category in list.Value)
                 {
                     Console.WriteLine("  {0} {1}", category.Name, categories.AmountDescription(category.Uid, AmountDescriptionMode.AmountOnly));
                 }
