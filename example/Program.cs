@@ -36,6 +36,12 @@ namespace Calvalin.Example
             started.WaitOne(TimeSpan.FromSeconds(30));
             app.AppRestore();
 
+            var categories = logic.CategoryController;
+            if (categories.GetAllWithoutSubcategories().Count == 0)
+            {
+                Console.WriteLine(categories.GetAutocreatedCategoriesDescription(categories.AutocreateCategories(3000)));
+            }
+
             Console.WriteLine("Licence valid: {0}", logic.LicenseManager.IsValid);
             var budget = app.GetCurrentBudget();
             var currency = logic.CurrencyService;
@@ -52,7 +58,6 @@ namespace Calvalin.Example
             }
             Console.WriteLine("1 EUR = {0} USD", currency.ConvertToAnotherCurrency(1, "EUR", "USD"));
 
-            var categories = logic.CategoryController;
             var lists = new Dictionary<string, IList<Category>>
             {
                 { "Incomes", categories.GetIncomes() },
