@@ -45,7 +45,7 @@ namespace Calvalin.Tests
             Book(_cash, _lunch, 20, -1, 7);
             Book(_cash, _car, 60, -1, 8);
             Book(_car, _cash, 5, -1, 9);
-            Book(_salary, _cash, 400, 0, 0);
+            Book(_salary, _cash, 500, 0, 0);
             Book(_cash, _food, 10, 0, 0);
         }
 
@@ -61,7 +61,7 @@ namespace Calvalin.Tests
 
             var income = _logic.StatisticsService.GetIncomeStatistics(_salary.Uid);
 
-            Assert.Equal(new decimal[] { 100, 200, 300, 400 }, income.Values.Select(v => v.Value));
+            Assert.Equal(new decimal[] { 100, 200, 300, 500 }, income.Values.Select(v => v.Value));
             Assert.Equal(Months(-3, -2, -1, 0), income.Values.Select(v => v.PeriodStartDate));
             Assert.Equal(250m, income.Average);
         }
@@ -106,9 +106,9 @@ namespace Calvalin.Tests
             var expenses = statistics.GetAllExpensesStatistics();
             var pairs = statistics.GetIncomeExpenseStatistics();
 
-            Assert.Equal(new decimal[] { 100, 201, 300, 400 }, incomes.Values.Select(v => v.Value));
+            Assert.Equal(new decimal[] { 100, 201, 300, 500 }, incomes.Values.Select(v => v.Value));
             Assert.Equal(new decimal[] { 30, 50, 60, 10 }, expenses.Values.Select(v => v.Value));
-            Assert.Equal(new decimal[] { 100, 201, 300, 400 }, pairs.Values.Select(v => v.ValueOne));
+            Assert.Equal(new decimal[] { 100, 201, 300, 500 }, pairs.Values.Select(v => v.ValueOne));
             Assert.Equal(new decimal[] { 30, 50, 60, 10 }, pairs.Values.Select(v => v.ValueTwo));
             Assert.Equal(250.5m, pairs.AverageIncome);
             Assert.Equal(55m, pairs.AverageExpense);
