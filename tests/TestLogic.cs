@@ -3,6 +3,7 @@ using System.Collections.Generic;
 using System.IO;
 using System.Net;
 using System.Net.Sockets;
+using System.Threading;
 using Calvalin.CoinKeeper.Data;
 using Calvalin.CoinKeeper.Logic;
 using Calvalin.Servers;
@@ -49,9 +50,17 @@ namespace Calvalin.Tests
         {
             Directory.CreateDirectory(Documents);
             File.Delete(Path.Combine(Documents, "CoinKeeper2.db3"));
-            if (Directory.Exists(Path.Combine(Documents, "shared_prefs")))
+            // A rates update started by an earlier test may still be saving its settings.
+            for (int i = 0; Directory.Exists(Path.Combine(Documents, "shared_prefs")); i++)
             {
-                Directory.Delete(Path.Combine(Documents, "shared_prefs"), true);
+                try
+                {
+                    Directory.Delete(Path.Combine(Documents, "shared_prefs"), true);
+                }
+                catch (IOException) when (i < 50)
+                {
+                    Thread.Sleep(100);
+                }
             }
         }
 
