@@ -92,6 +92,7 @@ namespace Calvalin.Tests
 
             Assert.Equal("Salary 10, Groceries 1, Restaurants 1, House 3, Clothes 1, Transport 1, Health 1, Entertainment 1, Insurance 1, Taxes 1",
                 Describe(created));
+            Assert.Equal(Describe(created), Describe(created.Select(c => Stored(c.Uid))));
         }
 
         [Fact]
@@ -148,6 +149,19 @@ namespace Calvalin.Tests
             Assert.True(Transactions.Exists(fuel.Uid));
             Assert.Empty(_logic.RecurringTransactionService.GetAll());
             Assert.Equal(new[] { "Cash" }, Service.GetAll(false).Select(c => c.Name));
+        }
+
+        [Fact]
+        public void DeletingAParentRemovesItsSubcategoriesRecurringPayments()
+        {
+            var cash = New(Account, "Cash");
+            var home = New(Expense, "Home");
+            var water = Service.CreateSubcategory("Water", home.Uid);
+            _logic.RecurringTransactionService.Create(cash.Uid, water.Uid, TransactionTypesEnum.Expense, RecuringTypesEnum.Monthly, 5, 5, "", DateTime.Today);
+
+            Controller.Delete(_view, home.Uid, true);
+
+            Assert.Empty(_logic.RecurringTransactionService.GetAll());
         }
 
         [Fact]

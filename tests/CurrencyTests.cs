@@ -2,6 +2,7 @@ using System;
 using System.Collections.Generic;
 using System.Diagnostics;
 using System.Globalization;
+using System.Linq;
 using System.Threading;
 using Calvalin.CoinKeeper.Data;
 using Calvalin.CoinKeeper.Logic;
@@ -86,6 +87,12 @@ namespace Calvalin.Tests
             var food = logic.CategoryService.Create("Food", CategoryTypesEnum.Expense, null, "USD", 0, 0);
             var spent = logic.TransactionService.Create(cash.Uid, food.Uid, 10, 10, 10, null, DateTime.Today,
                 TransactionTypesEnum.Expense, RecuringTypesEnum.None, null);
+            var euros = logic.CategoryService.Create("Euros", CategoryTypesEnum.Account, null, "EUR", 0, 0);
+            var trip = logic.CategoryService.Create("Trip", CategoryTypesEnum.Expense, null, "EUR", 0, 0);
+            var fromEuros = logic.TransactionService.Create(euros.Uid, food.Uid, 40, 55, 55, null, DateTime.Today,
+                TransactionTypesEnum.Expense, RecuringTypesEnum.None, null);
+            var intoEuros = logic.TransactionService.Create(cash.Uid, trip.Uid, 10, 9, 10, null, DateTime.Today,
+                TransactionTypesEnum.Expense, RecuringTypesEnum.None, null);
             var changed = 0;
             var budgets = 0;
             logic.ApplicationController.BaseCurrencyChanged += () => changed++;
@@ -95,7 +102,7 @@ namespace Calvalin.Tests
 
             Assert.Equal("EUR", currency.DefaultCurrencyCode);
             Assert.Equal("EUR", logic.SettingsService.CurrencyId);
-            Assert.Equal(8m, logic.TransactionService.GetByUid(spent.Uid).DefaultAmount);
+            Assert.Equal(new[] { 8m, 40m, 9m }, new[] { spent, fromEuros, intoEuros }.Select(t => logic.TransactionService.GetByUid(t.Uid).DefaultAmount));
             Assert.Equal(1, changed);
             Assert.Equal(1, budgets);
         }

@@ -29,7 +29,10 @@ namespace Calvalin.CoinKeeper.Data
 
         public void DeleteForCategory(string categoryUid)
         {
-            _db.ExecuteNonQuery("DELETE FROM \"RecurringTransaction\" WHERE SourceUid = ? OR DestinationUid = ?", categoryUid, categoryUid);
+            const string categoryAndSubcategories = "(SELECT ? UNION SELECT Uid FROM \"Category\" WHERE ParentUid = ?)";
+            _db.ExecuteNonQuery(
+                "DELETE FROM \"RecurringTransaction\" WHERE SourceUid IN " + categoryAndSubcategories + " OR DestinationUid IN " + categoryAndSubcategories,
+                categoryUid, categoryUid, categoryUid, categoryUid);
         }
 
         public bool Exists(string uid)

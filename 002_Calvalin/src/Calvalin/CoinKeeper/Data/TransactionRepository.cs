@@ -153,7 +153,12 @@ namespace Calvalin.CoinKeeper.Data
 
         public void FixDefaultAmounts(decimal coef, string currencyId)
         {
+            const string currencyUids = "(SELECT Uid FROM \"Category\" WHERE CurrencyId = ?)";
             _db.ExecuteNonQuery("UPDATE \"Transaction\" SET DefaultAmount = DefaultAmount * ?", coef);
+            _db.ExecuteNonQuery("UPDATE \"Transaction\" SET DefaultAmount = SourceAmount WHERE SourceUid IN " + currencyUids, currencyId);
+            _db.ExecuteNonQuery(
+                "UPDATE \"Transaction\" SET DefaultAmount = DestinationAmount WHERE DestinationUid IN " + currencyUids + " AND SourceUid NOT IN " + currencyUids,
+                currencyId, currencyId);
         }
 
         public bool AreSubcategoriesContainsTransactionsFor(string categoryUid)

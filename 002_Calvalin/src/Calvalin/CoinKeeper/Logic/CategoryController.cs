@@ -218,6 +218,7 @@ namespace Calvalin.CoinKeeper.Logic
           CategoryHelper.SetPeriodizedLimitAmount(expenseCategory,
             expenseCategory.PeriodizedLimitAmount > 0 ? expenseCategory.PeriodizedLimitAmount : 1,
             _settingsService.DurationOfPeriod);
+          _categoryService.Update(expenseCategory);
 
           result.Add(expenseCategory);
         }

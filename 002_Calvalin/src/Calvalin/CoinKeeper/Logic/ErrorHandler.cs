@@ -67,6 +67,7 @@ namespace Calvalin.CoinKeeper.Logic {
 		}
 
 		private void HandleUnhandledException(object sender, UnhandledExceptionEventArgs e) {
+			Send(e.ExceptionObject as Exception, false);
 		}
 
 		private void Send(Exception ex, bool isAsync) {
