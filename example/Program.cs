@@ -51,9 +51,15 @@ namespace Calvalin.Example
                 currency.FormatAmountForBottomBar(budget.RestExpenseBudget),
                 currency.FormatAmountForBottomBar(budget.CurrentBalance));
 
-            var euroRate = currency.CurrencyRates["EUR"];
-            for (int i = 0; i < 100 && currency.CurrencyRates["EUR"] == euroRate; i++)
+            int workers, ports, maxWorkers;
+            for (int i = 0; i < 100; i++)
             {
+                ThreadPool.GetAvailableThreads(out workers, out ports);
+                ThreadPool.GetMaxThreads(out maxWorkers, out ports);
+                if (workers == maxWorkers)
+                {
+                    break;
+                }
                 Thread.Sleep(100);
             }
             Console.WriteLine("1 EUR = {0} USD", currency.ConvertToAnotherCurrency(1, "EUR", "USD"));
