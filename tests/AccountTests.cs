@@ -1,4 +1,5 @@
 using System;
+using System.Globalization;
 using System.Net;
 using System.Net.Sockets;
 using System.Threading;
@@ -100,6 +101,25 @@ namespace Calvalin.Tests
             Assert.Equal("This e-mail is already in use", ResponseValidator.GetErrorMessage(taken));
             Assert.Equal("emil.new@example.com", settings.EmailForSync);
             Assert.True(ResponseValidator.IsValid(Await<LoginAndroidCompletedEventArgs>(done => sync.LoginAndroid("emil.new@example.com", "newsecret", e => done(e)))));
+        }
+
+        [Fact]
+        public void ChangeAccountInfoIsAnsweredOnADeviceWithATurkishCulture()
+        {
+            var sync = TestLogic.Create().Logic.SynchronizationService;
+            Await<RegisterAndroidCompletedEventArgs>(done => sync.RegisterAndroid("ilse@example.com", "secret", e => done(e)));
+            var culture = CultureInfo.DefaultThreadCurrentCulture;
+            try
+            {
+                CultureInfo.DefaultThreadCurrentCulture = new CultureInfo("tr-TR");
+                var changed = Await<ChangeAccountInfoCompletedEventArgs>(done => sync.ChangeAccountInfo("ilse.new@example.com", "", e => done(e)));
+
+                Assert.True(ResponseValidator.IsValid(changed));
+            }
+            finally
+            {
+                CultureInfo.DefaultThreadCurrentCulture = culture;
+            }
         }
 
         [Fact]

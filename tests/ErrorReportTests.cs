@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Net;
 using System.Net.Sockets;
+using System.Reflection;
 using System.Threading;
+using Android.Runtime;
 using Calvalin.CoinKeeper.Logic;
 using Calvalin.Servers;
 using Xunit;
@@ -49,6 +51,21 @@ namespace Calvalin.Tests
 
             Assert.True(SpinWait.SpinUntil(() => device.Values["error"] == "", TimeSpan.FromSeconds(20)));
             Assert.Single(server.ErrorReports, r => r.Name == "Offline crash");
+        }
+
+        [Fact]
+        public void AnAndroidCrashIsStoredAndSentBeforeTheHandlerReturns()
+        {
+            var server = TestLogic.Server;
+            var device = new Device();
+            new ErrorHandler().Init("CoinKeeper", "2.5", device, device);
+            var raiser = (EventHandler<RaiseThrowableEventArgs>)typeof(AndroidEnvironment)
+                .GetField("UnhandledExceptionRaiser", BindingFlags.Static | BindingFlags.NonPublic).GetValue(null);
+
+            raiser(null, new RaiseThrowableEventArgs(Thrown("Java crash")));
+
+            Assert.Equal("", device.Load("error"));
+            Assert.Contains(server.ErrorReports, r => r.Name == "Java crash");
         }
 
         private static Exception Thrown(string message)

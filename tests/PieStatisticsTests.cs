@@ -115,6 +115,18 @@ namespace Calvalin.Tests
             Assert.Equal("January 2012", periods.GetPeriodNameForPieStatistics(3));
         }
 
+        [Fact]
+        public void ATransactionOnTheFirstDayOfTheNextPeriodMeansThereIsANextPeriod()
+        {
+            var logic = TestLogic.Started();
+            var periods = logic.BudgetingPeriodsService;
+            var number = periods.GetPeriodNumber(new DateTime(2012, 1, 15), true);
+            Book(logic, Add(logic, "Cash", CategoryTypesEnum.Account), Add(logic, "Food", CategoryTypesEnum.Expense), 10, periods.GetPeriodEndDateExclude(number, true));
+
+            Assert.True(periods.IsNextPeriodExistsForStatistics(number));
+            Assert.False(periods.IsNextPeriodExistsForStatistics(number + 1));
+        }
+
         private static string Name(DateTime month)
         {
             return month.ToString("MMMM yyyy", Text.GetCurrentCultureInfo());

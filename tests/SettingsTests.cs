@@ -88,6 +88,19 @@ namespace Calvalin.Tests
         }
 
         [Fact]
+        public void AStoredTutorialListOfAnotherLengthCountsEveryTutorialAsShown()
+        {
+            var test = TestLogic.Create();
+            new AndroidSettingsStorage().SetStringArray("TutorialsShown", new[] { "0", "0" });
+            var settings = Reopen(test).SettingsService;
+
+            Assert.True(settings.WasTutorialShown(5));
+            new AndroidSettingsStorage().SetStringArray("TutorialsShown", new[] { "0", "0" });
+            settings.SetTutorialShown(3);
+            Assert.Equal(Enumerable.Repeat(true, 12), settings.GetTutoialsState());
+        }
+
+        [Fact]
         public void NotificationSettingsAreKeptAndTheNotificationServiceIsTold()
         {
             var test = TestLogic.Create();

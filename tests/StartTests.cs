@@ -6,6 +6,7 @@ using System.Threading;
 using Calvalin.CoinKeeper.Data;
 using Calvalin.CoinKeeper.Logic;
 using Xunit;
+using static Calvalin.Tests.TransactionTests;
 
 namespace Calvalin.Tests
 {
@@ -56,6 +57,29 @@ namespace Calvalin.Tests
             Assert.False(logic.SettingsService.AllChangesSynchronized);
             Assert.Equal(DateTime.Today, logic.TransactionService.GetByUid(meal.Uid).Date);
             Assert.Equal(new[] { "Cash", "Food" }, logic.CategoryService.GetAll(false).Select(c => c.Name));
+        }
+
+        [Fact]
+        public void MigrationFromVersion16RebuildsTheIncomesAndExpensesOfThisMonth()
+        {
+            var old = TestLogic.Started();
+            var cash = Add(old, "Cash", CategoryTypesEnum.Account);
+            var salary = Add(old, "Salary", CategoryTypesEnum.Income);
+            var food = Add(old, "Food", CategoryTypesEnum.Expense);
+            Book(old, salary, cash, 100, DateTime.Today);
+            Book(old, cash, food, 30, DateTime.Today);
+            Book(old, cash, food, 20, DateTime.Today);
+            old.SettingsService.CurrentLogicVersion = 16;
+            var logic = new LogicI();
+            logic.Init(new TestLogic(), new TestLogic());
+            var completed = new ManualResetEventSlim();
+            logic.ApplicationController.AppStartCompleted += completed.Set;
+
+            logic.ApplicationController.AppStart();
+
+            Assert.True(completed.Wait(TimeSpan.FromSeconds(20)));
+            var stored = new CategoryRepository(new DbManager());
+            Assert.Equal(new[] { 100m, 50m }, new[] { stored.GetByUid(salary.Uid).Amount, stored.GetByUid(food.Uid).Amount });
         }
     }
 }

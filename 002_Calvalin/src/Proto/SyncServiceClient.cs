@@ -203,7 +203,7 @@ namespace Proto
 		/// </summary>
 		protected override global::Google.ProtocolBuffers.IMessageLite Deserialize(System.IO.Stream input, string method)
 		{
-			switch ((method.ToLower()))
+			switch ((method.ToLowerInvariant()))
 			{
 				// Register, RegisterAndroid, Login, LoginAndroid and ChangeAccountInfo all answer
 				// with LoginResult; only RestorePassword and Sync have their own result types.

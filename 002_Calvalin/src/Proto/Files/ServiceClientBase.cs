@@ -55,7 +55,9 @@ public class ServiceClientBase<T> : ServiceClientBase where T: new ()
 				// The callback receives the CallState itself, with Error set.
 				callState.Callback (callState);
 			}
-			RunNext ();
+			if (callState.Request != null) {
+				RunNext ();
+			}
 		}
 	}
 	

@@ -387,9 +387,9 @@ namespace Calvalin.CoinKeeper.Logic
             {
                 DateTime latestTransactionDate = _transactionRepository.GetLatestTransactionDate(accountsFilter);
                 DateTime periodEndDate = GetPeriodEndDateExclude(periodNumber, forStatistics: true);
-                // Compares against the exclusive end, so a transaction exactly at the end date is
-                // in the next period yet does not make this true; only later dates do.
-                nextTransactionExists = periodEndDate < latestTransactionDate;
+                // The exclusive end date already lies in the next period, so a transaction on that
+                // day makes this true as well.
+                nextTransactionExists = periodEndDate <= latestTransactionDate;
             }
 
             return nextTransactionExists;

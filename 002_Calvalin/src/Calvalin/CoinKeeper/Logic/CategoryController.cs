@@ -970,7 +970,7 @@ namespace Calvalin.CoinKeeper.Logic
       if (onDelete == OnDeleteSubcategory.RemoveTransactions)
       {
         _recurringService.DeleteForCategory(uid);
-        relatedChildCategories.ForEach((c) => _categoryService.Update(c));
+        relatedChildCategories.ForEach((c) => { if (c != null) _categoryService.Update(c); });
         _transactionService.DeleteForCategory(uid); 
       }
 

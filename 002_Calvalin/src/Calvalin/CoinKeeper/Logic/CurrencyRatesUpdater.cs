@@ -23,6 +23,7 @@ namespace Calvalin.CoinKeeper.Logic
 		public static void Update(CurrencyUpdateCompletedEventHandler callback)
 		{
 			var wc = new WebClient();
+			var notified = false;
 			try
 			{
 				var response = wc.DownloadString(webServiceUri);
@@ -42,15 +43,17 @@ namespace Calvalin.CoinKeeper.Logic
 					dict.Add(code, value);
 				}
 				
+				notified = true;
 				callback(dict);
 			}
 			catch (Exception ex)
 			{
 				Console.WriteLine("Currency rates update failed with exception {0}", ex);
 				
-				// Any failure, whether network, XML shape or number format, reaches the callback
-				// as null rather than a partial dictionary.
-				callback(null);
+				// Any failure before the callback, whether network, XML shape or number format,
+				// reaches it as null rather than a partial dictionary.
+				if (!notified)
+					callback(null);
 			}
 			finally
 			{

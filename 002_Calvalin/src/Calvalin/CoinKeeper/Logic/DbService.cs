@@ -189,6 +189,7 @@ namespace Calvalin.CoinKeeper.Logic
 				this._settingsService.CurrentLogicVersion = 7;
 				this._settingsService.Save();
 			}
+			dbV1Connection.Dispose();
 			if (this._settingsService.CurrentLogicVersion < 8)
 			{
 				this._settingsService.ApplicationLanguage = "default";
@@ -368,11 +369,11 @@ namespace Calvalin.CoinKeeper.Logic
 					CreatedTimestamp = timestamp,
 				});
 				// The cached Category objects are mutated in place, so after this loop each cached
-				// Amount is the sum of all its migrated transactions.
+				// Amount is what its migrated transactions brought in less what they took out.
 				Category sourceCategory = this._categoryCache.Get(oldCategoriesUids[transactionV1.SourceId]);
 				Category destinationCategory = this._categoryCache.Get(oldCategoriesUids[transactionV1.DestinationId]);
 
-				sourceCategory.Amount += transactionV1.SourceAmount;
+				sourceCategory.Amount -= transactionV1.SourceAmount;
 				destinationCategory.Amount += transactionV1.DestinationAmount;
 			}
 
@@ -559,9 +560,8 @@ WHERE
 			// list, are written back.
 			this._dbManager.ExecuteNonQuery(String.Format(updateZeroText, (int)CategoryTypesEnum.Income, (int)CategoryTypesEnum.Expense));
 
-			// Categories loaded here are separate objects from those fetched per transaction
-			// below. AddCategoryToUpdate relies on Contains, that is on Category equality, to
-			// avoid duplicates.
+			// Categories loaded here are reused for the transactions below, so every amount of a
+			// category adds up on one object; others are fetched once and then found in the list.
 			var categories = this._categoryRepository
 								.GetAll()
 								.Where(c => !c.Deleted && this.IsIncomeOrExpense(c));
@@ -569,16 +569,16 @@ WHERE
 			List<Category> categoriesToUpdate = new List<Category>(categories);
 
 			// The period runs from the first day of the current month to today.
-			IList<Transaction> trs = this._transactionRepository.GetForPeriod(new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).Date, DateTime.Now.Date);
+			IList<Transaction> trs = this._transactionRepository.GetForPeriod(new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).Date, DateTime.Now.Date.AddDays(1));
 			foreach (Transaction t in trs)
 			{
-				Category destinationCategory = this._categoryRepository.GetByUid(t.DestinationUid);
-				Category sourceCategory = this._categoryRepository.GetByUid(t.SourceUid);
+				Category destinationCategory = categoriesToUpdate.Find(c => c.Uid == t.DestinationUid) ?? this._categoryRepository.GetByUid(t.DestinationUid);
+				Category sourceCategory = categoriesToUpdate.Find(c => c.Uid == t.SourceUid) ?? this._categoryRepository.GetByUid(t.SourceUid);
 				// A parent gets the expense amount as well, so a parent expense total includes its
 				// subcategories.
 				Category parentCategory = string.IsNullOrEmpty(destinationCategory.ParentUid)
 					? null
-					: this._categoryRepository.GetByUid(destinationCategory.ParentUid);
+					: categoriesToUpdate.Find(c => c.Uid == destinationCategory.ParentUid) ?? this._categoryRepository.GetByUid(destinationCategory.ParentUid);
 
 				if (sourceCategory.CategoryType == CategoryTypesEnum.Income)
 				{
@@ -620,8 +620,8 @@ WHERE
 			IList<Transaction> trs = this._transactionRepository.GetForPeriod(startDateInclude, endDateExclude);
 			foreach (Transaction t in trs)
 			{
-				Category s = this._categoryRepository.GetByUid(t.SourceUid);
-				Category d = this._categoryRepository.GetByUid(t.DestinationUid);
+				Category s = categoriesToUpdate.Find(c => c.Uid == t.SourceUid) ?? this._categoryRepository.GetByUid(t.SourceUid);
+				Category d = categoriesToUpdate.Find(c => c.Uid == t.DestinationUid) ?? this._categoryRepository.GetByUid(t.DestinationUid);
 
 				// Money leaving an account or goal is returned with +=. Money taken from an income
 				// category is removed with -=, because income amounts grow as money is earned.
@@ -639,6 +639,7 @@ WHERE
 						d.Amount -= t.DestinationAmount;
 
 						this._categoryRepository.SetGoalState(d.Uid, false, DateTime.Now.Date, DbHelper.CurrentTimestamp);
+						d.GoalClosed = false;
 						this._transactionService.DeleteForClosedGoal(d.Uid);
 					}
 
@@ -649,7 +650,7 @@ WHERE
 
 						if (!string.IsNullOrEmpty(d.ParentUid))
 						{
-							Category p = this._categoryRepository.GetByUid(d.ParentUid);
+							Category p = categoriesToUpdate.Find(c => c.Uid == d.ParentUid) ?? this._categoryRepository.GetByUid(d.ParentUid);
 							p.Amount -= t.DestinationAmount;
 
 							categoriesToUpdate.Add(p);
@@ -671,6 +672,7 @@ WHERE
 						d.Amount -= t.DestinationAmount;
 
 						this._categoryRepository.SetGoalState(d.Uid, false, DateTime.Now.Date, DbHelper.CurrentTimestamp);
+						d.GoalClosed = false;
 						this._transactionService.DeleteForClosedGoal(d.Uid);
 					}
 				}
@@ -689,6 +691,7 @@ WHERE
 						d.Amount -= t.DestinationAmount;
 
 						this._categoryRepository.SetGoalState(d.Uid, false, DateTime.Now.Date, DbHelper.CurrentTimestamp);
+						d.GoalClosed = false;
 						this._transactionService.DeleteForClosedGoal(d.Uid);
 					}
 
@@ -702,14 +705,15 @@ WHERE
 					// not only expenses.
 					if (!string.IsNullOrEmpty(d.ParentUid))
 					{
-						Category p = this._categoryRepository.GetByUid(d.ParentUid);
+						Category p = categoriesToUpdate.Find(c => c.Uid == d.ParentUid) ?? this._categoryRepository.GetByUid(d.ParentUid);
 						p.Amount -= t.DestinationAmount;
 						categoriesToUpdate.Add(p);
 					}
 
-					// Whatever the destination type, the goal state of d is cleared and the
-					// closing transaction for the source goal is deleted.
-					this._categoryRepository.SetGoalState(d.Uid, false, DateTime.Now.Date, DbHelper.CurrentTimestamp);
+					// Whatever the destination type, the source goal gets its money back, so it is
+					// reopened and its closing transaction is deleted.
+					this._categoryRepository.SetGoalState(s.Uid, false, DateTime.Now.Date, DbHelper.CurrentTimestamp);
+					s.GoalClosed = false;
 					this._transactionService.DeleteForClosedGoal(s.Uid);
 				}
 

@@ -38,12 +38,12 @@ namespace Calvalin.CoinKeeper.Logic {
 			_deviceInfo = deviceInfo;
 
 			AppDomain.CurrentDomain.UnhandledException += new UnhandledExceptionEventHandler(HandleUnhandledException);
-			// Android-side unhandled exceptions are reported on a thread-pool thread, so this
-			// handler does not block on the network.
+			// Android-side unhandled exceptions end the process, so the report is saved and sent
+			// before this handler returns.
 			Android.Runtime.AndroidEnvironment.UnhandledExceptionRaiser += (sender, e) => {
 				Console.WriteLine(e.Exception.Message);
 				Console.WriteLine(e.Exception.StackTrace);
-				this.Handle(e.Exception, true);
+				this.Handle(e.Exception, false);
 			};
 
 			// A report saved by an earlier failed upload is retried once at startup; an empty
@@ -144,17 +144,19 @@ namespace Calvalin.CoinKeeper.Logic {
 		/// <param name="error">error data</param>
 		private void UploadError(string site, byte[] error) {			
 			// The report is saved before sending and cleared only on success, so a failed upload
-			// leaves it for the next Init.
-			SaveError(error);
-			try
-			{
-				uploader.UploadData( site, error);
-				DeleteError();
+			// leaves it for the next Init. One upload runs at a time, as the client allows.
+			lock (uploader) {
+				SaveError(error);
+				try
+				{
+					uploader.UploadData( site, error);
+					DeleteError();
+				}
+				catch (Exception e)
+				{
+					Console.WriteLine( e.Message);
+				}            
 			}
-			catch (Exception e)
-			{
-				Console.WriteLine( e.Message);
-			}            
 		}
 		private void UploadErrorAsync(string site, byte[] error) {
 			// Runs the same save-then-upload sequence on a pool thread; the caller does not wait

@@ -319,12 +319,12 @@ namespace Calvalin.CoinKeeper.Logic
 
                 string status;
                 // A closed goal reports as closed even when its target was reached; reached needs
-                // the sum to equal LimitAmount exactly, so an overshoot still counts as open.
+                // the sum to come to LimitAmount or more.
                 if (category.GoalClosed)
                 {
                     status = Text.Current.ExportClosed;
                 }
-                else if (category.LimitAmount == sum)
+                else if (category.LimitAmount <= sum)
                 {
                     status = Text.Current.ExportReached;
                 }

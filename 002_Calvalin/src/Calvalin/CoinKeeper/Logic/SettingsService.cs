@@ -130,8 +130,8 @@ namespace Calvalin.CoinKeeper.Logic
 
             // показан ли i-й туториал?
             var tutorialsArray = GetStringArray(tutorialsShownKey);
-            // This assumes the stored array has tutorialsCount entries. GetTutoialsState, by
-            // contrast, resets an array with the wrong length.
+            // A missing array, or one of the wrong length, is reset as in GetTutoialsState.
+            if (tutorialsArray == null || tutorialsArray.Length != tutorialsCount) tutorialsArray = MarkAllTutorialsAsShown();
             return tutorialsArray[index] == tutorialShown;
         }
 
@@ -140,6 +140,7 @@ namespace Calvalin.CoinKeeper.Logic
             if (index < 0 || index >= tutorialsCount) return; // не каждый туториал нужно показывать
 
             var tutorialsArray = GetStringArray(tutorialsShownKey);
+            if (tutorialsArray == null || tutorialsArray.Length != tutorialsCount) tutorialsArray = MarkAllTutorialsAsShown();
             tutorialsArray[index] = tutorialShown;
             SaveStringArray(tutorialsArray, tutorialsShownKey);
         }

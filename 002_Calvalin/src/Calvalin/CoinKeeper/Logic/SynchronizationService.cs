@@ -31,14 +31,14 @@ namespace Calvalin.CoinKeeper.Logic
 		/// </summary>
 		private static readonly object _syncObject = new object();
 		/// <summary>
-		/// Guards only the running flag, so IsRunning can be read without waiting on the long sync
+		/// Guards only the running count, so IsRunning can be read without waiting on the long sync
 		/// lock.
 		/// </summary>
 		private static readonly object _syncStatusLock = new object();
 		
         public event Action SyncStarted;
         public event Action SyncCompleted;
-		private bool _syncStatus;
+		private int _syncStatus;
 		
 		public LicenseManager LicenseManager { get; set; }
 
@@ -273,7 +273,7 @@ namespace Calvalin.CoinKeeper.Logic
 		{
 			lock (_syncStatusLock)
             {
-                _syncStatus = true;
+                _syncStatus++;
             }
             
             if (SyncStarted != null)
@@ -360,11 +360,11 @@ namespace Calvalin.CoinKeeper.Logic
 				}
 			}
 
-		    // The running flag is cleared whatever the result, before the callbacks run, so a
+		    // The running count drops whatever the result, before the callbacks run, so a
 		    // handler can start a new sync.
 		    lock (_syncStatusLock)
 		    {
-		        _syncStatus = false;
+		        _syncStatus--;
 		    }
             
             // State is used without a null check, so every SyncAsync call must pass a SyncState.
@@ -471,7 +471,7 @@ namespace Calvalin.CoinKeeper.Logic
 			{
 				lock (_syncStatusLock)
 				{
-					return _syncStatus;
+					return _syncStatus > 0;
 				}
 			}
         }

@@ -421,6 +421,7 @@ namespace Calvalin.CoinKeeper.Logic
             }
             catch (ArithmeticException)
             {
+                _dbService.RollbackTransaction();
                 caller.ShowAlert(Text.Current.ArithmeticOverflow);
                 return null;
             }

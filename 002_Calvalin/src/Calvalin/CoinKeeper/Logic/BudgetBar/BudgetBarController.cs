@@ -92,7 +92,7 @@ namespace Calvalin.CoinKeeper.Logic.BudgetBar
 		{
             // Negative values never set the scale above zero; if all three are 0 or below, the
             // zero-scale default applies.
-            var amounts = new[] { budget.IncomeBudget, budget.ExpenseBudget, budget.CurrentSpendings };
+            var amounts = new[] { 0m, budget.IncomeBudget, budget.ExpenseBudget, budget.CurrentSpendings };
 			
 			return amounts.Max ();
 		}
