@@ -1,5 +1,6 @@
 using System;
 using System.Collections.Generic;
+using System.IO;
 using System.Threading;
 using Calvalin.CoinKeeper.Data;
 using Calvalin.CoinKeeper.Logic;
@@ -15,6 +16,8 @@ namespace Calvalin.Example
         {
             var logic = new LogicI();
             logic.Init(new ConsoleAnalytics(), new ConsoleNotifications());
+            var device = new ConsoleDevice();
+            new ErrorHandler().Init("CoinKeeper", typeof(LogicI).Assembly.GetName().Version.ToString(), device, device);
 
             var app = logic.ApplicationController;
             var started = new ManualResetEvent(false);
@@ -107,6 +110,38 @@ namespace Calvalin.Example
         public void EndTimedEvent(AppAnalyticsEventEnum eventName, Dictionary<string, string> param = null)
         {
             Console.WriteLine("Analytics: end of timed event {0}", eventName);
+        }
+    }
+
+    /// <summary>
+    /// The device for error reports: this machine, and a report kept as a file in the data folder
+    /// until the error server has it.
+    /// </summary>
+    public class ConsoleDevice : IDeviceInfo, IDeviceStorage
+    {
+        public string OsVersion
+        {
+            get { return Environment.OSVersion.VersionString; }
+        }
+
+        public string Model
+        {
+            get { return Environment.MachineName; }
+        }
+
+        public void Save(string value, string key)
+        {
+            File.WriteAllText(PathOf(key), value);
+        }
+
+        public string Load(string key)
+        {
+            return File.Exists(PathOf(key)) ? File.ReadAllText(PathOf(key)) : string.Empty;
+        }
+
+        private static string PathOf(string key)
+        {
+            return Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), key + ".txt");
         }
     }
 

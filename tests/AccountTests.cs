@@ -1,12 +1,11 @@
 using System;
 using System.Globalization;
-using System.Net;
-using System.Net.Sockets;
 using System.Threading;
 using Calvalin.CoinKeeper.Data;
 using Calvalin.CoinKeeper.Logic;
 using Proto;
 using Xunit;
+using static Calvalin.Tests.TestLogic;
 
 namespace Calvalin.Tests
 {
@@ -169,26 +168,5 @@ namespace Calvalin.Tests
             Assert.Equal(result == Result.OK, ResponseValidator.IsValid(args));
         }
 
-        private static int ClosedPort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
-        }
-
-        private static T Await<T>(Action<Action<T>> start)
-        {
-            var done = new ManualResetEvent(false);
-            var result = default(T);
-            start(e =>
-            {
-                result = e;
-                done.Set();
-            });
-            Assert.True(done.WaitOne(TimeSpan.FromSeconds(20)), "no callback");
-            return result;
-        }
     }
 }

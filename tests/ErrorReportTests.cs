@@ -1,14 +1,13 @@
 using System;
 using System.Collections.Generic;
 using System.Linq;
-using System.Net;
-using System.Net.Sockets;
 using System.Reflection;
 using System.Threading;
 using Android.Runtime;
 using Calvalin.CoinKeeper.Logic;
 using Calvalin.Servers;
 using Xunit;
+using static Calvalin.Tests.TestLogic;
 
 namespace Calvalin.Tests
 {
@@ -78,15 +77,6 @@ namespace Calvalin.Tests
             {
                 return e;
             }
-        }
-
-        private static int ClosedPort()
-        {
-            var listener = new TcpListener(IPAddress.Loopback, 0);
-            listener.Start();
-            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-            listener.Stop();
-            return port;
         }
 
         private class Device : IDeviceInfo, IDeviceStorage

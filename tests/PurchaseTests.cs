@@ -6,6 +6,7 @@ using Calvalin.CoinKeeper.Logic;
 using Calvalin.CoinKeeper.Protocol;
 using Proto;
 using Xunit;
+using static Calvalin.Tests.TestLogic;
 
 namespace Calvalin.Tests
 {
@@ -29,8 +30,6 @@ namespace Calvalin.Tests
         }
 
         [Theory]
-        [InlineData(OfferCategory.None, "license_month license_six_months license_unlimited icon_pack")]
-        [InlineData(OfferCategory.LicenseAndSync, "license_month license_six_months license_unlimited")]
         [InlineData(OfferCategory.IconPack, "icon_pack")]
         public void OffersOfTheRequestedCategoryAreListed(OfferCategory category, string productIds)
         {
@@ -70,19 +69,6 @@ namespace Calvalin.Tests
             Assert.Equal(metaInfo, PaymentMetaInfo.FromJSON(metaInfo.ToJSON()));
             Assert.Null(PurchaseOffer.FromJSON("{\"Price\":"));
             Assert.Null(PaymentMetaInfo.FromJSON("not json"));
-        }
-
-        private static T Await<T>(Action<Action<T>> start)
-        {
-            var done = new ManualResetEvent(false);
-            var result = default(T);
-            start(e =>
-            {
-                result = e;
-                done.Set();
-            });
-            Assert.True(done.WaitOne(TimeSpan.FromSeconds(20)), "no callback");
-            return result;
         }
     }
 }

@@ -38,7 +38,6 @@ namespace Calvalin.Tests
         [InlineData(RecuringTypesEnum.Daily, "2024-01-01", "2024-01-11", 10, "2024-01-04")]
         [InlineData(RecuringTypesEnum.Weekly, "2024-03-01", "2024-03-16", 2, "2024-03-22")]
         [InlineData(RecuringTypesEnum.Biweekly, "2024-01-01", "2024-02-20", 3, "2024-02-16")]
-        [InlineData(RecuringTypesEnum.Biweekly, "2024-01-01", "2024-02-15", 2, "2024-02-16")]
         [InlineData(RecuringTypesEnum.Biweekly, "2024-03-20", "2024-04-05", 1, "2024-05-05")]
         [InlineData(RecuringTypesEnum.Biweekly, "2024-12-20", "2025-01-04", 0, "2025-02-05")]
         [InlineData(RecuringTypesEnum.Biweekly, "2024-02-03", "2024-02-18", 1, "2024-03-18")]

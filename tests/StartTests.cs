@@ -1,6 +1,5 @@
 using System;
 using System.Collections.Generic;
-using System.IO;
 using System.Linq;
 using System.Threading;
 using Calvalin.CoinKeeper.Data;
@@ -13,17 +12,19 @@ namespace Calvalin.Tests
     public class StartTests
     {
         [Fact]
-        public void AppStartCreatesTheDatabaseAndCompletes()
+        public void AppStartLoadsTheStoredCategoriesAndCompletes()
         {
-            var logic = TestLogic.Create().Logic;
+            var earlier = TestLogic.Started();
+            Add(earlier, "Cash", CategoryTypesEnum.Account);
+            var logic = new LogicI();
+            logic.Init(new TestLogic(), new TestLogic());
             var completed = false;
             logic.ApplicationController.AppStartCompleted += () => completed = true;
 
             logic.ApplicationController.AppStart();
 
             Assert.True(completed);
-            Assert.True(File.Exists(Path.Combine(TestLogic.Documents, "CoinKeeper2.db3")));
-            Assert.Equal(logic.SettingsService.LastLogicVersion, logic.SettingsService.CurrentLogicVersion);
+            Assert.Equal(new[] { "Cash" }, logic.CategoryService.GetAll(false).Select(c => c.Name));
         }
 
         [Fact]

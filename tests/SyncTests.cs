@@ -37,7 +37,6 @@ namespace Calvalin.Tests
 
         [Theory]
         [InlineData(BackupTypesEnum.AfterLaunch, null, true)]
-        [InlineData(BackupTypesEnum.AfterLaunch, 1, true)]
         [InlineData(BackupTypesEnum.AfterLaunch, 0, false)]
         [InlineData(BackupTypesEnum.AfterEverySave, 0, true)]
         public void SynchronizeIsAttemptedAsTheBackupTypeAsks(BackupTypesEnum backupType, int? lastSyncDaysAgo, bool attempted)

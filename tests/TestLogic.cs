@@ -7,6 +7,7 @@ using System.Threading;
 using Calvalin.CoinKeeper.Data;
 using Calvalin.CoinKeeper.Logic;
 using Calvalin.Servers;
+using Xunit;
 
 namespace Calvalin.Tests
 {
@@ -18,7 +19,6 @@ namespace Calvalin.Tests
         private static ServerStandIn _server;
 
         public LogicI Logic { get; private set; }
-        public List<AppAnalyticsEventEnum> Events = new List<AppAnalyticsEventEnum>();
         public int RecurringNotificationUpdates;
         public int MissedNotificationUpdates;
 
@@ -74,16 +74,35 @@ namespace Calvalin.Tests
             {
                 if (_server == null)
                 {
-                    var listener = new TcpListener(IPAddress.Loopback, 0);
-                    listener.Start();
-                    var port = ((IPEndPoint)listener.LocalEndpoint).Port;
-                    listener.Stop();
+                    var port = ClosedPort();
                     _server = new ServerStandIn();
                     _server.Start(port);
                     WebRequest.DefaultWebProxy = new WebProxy("http://127.0.0.1:" + port);
                 }
                 return _server;
             }
+        }
+
+        public static int ClosedPort()
+        {
+            var listener = new TcpListener(IPAddress.Loopback, 0);
+            listener.Start();
+            var port = ((IPEndPoint)listener.LocalEndpoint).Port;
+            listener.Stop();
+            return port;
+        }
+
+        public static T Await<T>(Action<Action<T>> start)
+        {
+            var done = new ManualResetEvent(false);
+            var result = default(T);
+            start(e =>
+            {
+                result = e;
+                done.Set();
+            });
+            Assert.True(done.WaitOne(TimeSpan.FromSeconds(20)), "no callback");
+            return result;
         }
 
         public void TrackPage(AppAnalyticsPageEnum page, string added = "")
@@ -96,7 +115,6 @@ namespace Calvalin.Tests
 
         public void LogEvent(AppAnalyticsEventEnum eventName, Dictionary<string, string> param)
         {
-            Events.Add(eventName);
         }
 
         public void LogTimedEvent(AppAnalyticsEventEnum eventName, Dictionary<string, string> param = null)

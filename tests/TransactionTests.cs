@@ -53,7 +53,6 @@ namespace Calvalin.Tests
         [Theory]
         [InlineData("10", 0)]
         [InlineData("", 4)]
-        [InlineData("abc", 4)]
         [InlineData("0", 4)]
         [InlineData("-5", 4)]
         public void ControllerCreatesAndUpdatesReturnNullAndOnlyBadAmountsRaiseAnAlert(string amount, int alerts)

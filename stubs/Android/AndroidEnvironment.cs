@@ -11,8 +11,6 @@ namespace Android.Runtime
         }
 
         public Exception Exception { get; private set; }
-
-        public bool Handled { get; set; }
     }
 
     /// <summary>

@@ -3,8 +3,5 @@ namespace Calvalin.Droid.BillingV3
 {
     public interface ISecurityKey
     {
-        string PublicKeyExponent { get; }
-
-        string PublicKeyModulus { get; }
     }
 }

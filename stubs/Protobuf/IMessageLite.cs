@@ -5,8 +5,6 @@ namespace Google.ProtocolBuffers
 {
     public interface IMessageLite
     {
-        bool IsInitialized { get; }
-
         int SerializedSize { get; }
 
         void WriteTo(CodedOutputStream output);

@@ -11,20 +11,10 @@ using System.Threading;
 using System.Xml.Linq;
 using Google.Protobuf;
 using Proto;
+using Calvalin.CoinKeeper.Logic;
 
 namespace Calvalin.Servers
 {
-    public class ErrorReport
-    {
-        public string AppName { get; set; }
-        public string Version { get; set; }
-        public string DeviceModel { get; set; }
-        public string OsVersion { get; set; }
-        public string Trace { get; set; }
-        public string Name { get; set; }
-        public DateTime CreateDate { get; set; }
-    }
-
     /// <summary>
     /// Clients name fixed hosts and reach this server as their HTTP proxy, so requests are routed
     /// by path only. Accounts and error reports live in memory. The licence and billing parts never
@@ -55,7 +45,7 @@ namespace Calvalin.Servers
         private readonly object _lock = new object();
         private readonly Dictionary<string, Account> _accounts = new Dictionary<string, Account>(StringComparer.OrdinalIgnoreCase);
         private readonly Dictionary<string, Account> _sessions = new Dictionary<string, Account>();
-        private readonly List<ErrorReport> _errorReports = new List<ErrorReport>();
+        private readonly List<ErrorRequest> _errorReports = new List<ErrorRequest>();
         private readonly List<Offer> _offers = new List<Offer>();
         private readonly Dictionary<string, decimal> _usdRates = new Dictionary<string, decimal>();
         private HttpListener _listener;
@@ -94,13 +84,13 @@ namespace Calvalin.Servers
         /// <summary>
         /// The error reports received so far, oldest first.
         /// </summary>
-        public List<ErrorReport> ErrorReports
+        public List<ErrorRequest> ErrorReports
         {
             get
             {
                 lock (_lock)
                 {
-                    return new List<ErrorReport>(_errorReports);
+                    return new List<ErrorRequest>(_errorReports);
                 }
             }
         }
@@ -339,7 +329,7 @@ namespace Calvalin.Servers
         private string Rates(string query)
         {
             var results = new XElement("results");
-            var pairs = Regex.Matches(query, "(?:\"|%22)([A-Z]{3})([A-Z]{3})(?:\"|%22)").Cast<Match>().Select(m => m.Groups[1].Value + m.Groups[2].Value).Distinct();
+            var pairs = Regex.Matches(query, "\"([A-Z]{3})([A-Z]{3})\"").Cast<Match>().Select(m => m.Groups[1].Value + m.Groups[2].Value).Distinct();
             foreach (var pair in pairs)
             {
                 string from = pair.Substring(0, 3), to = pair.Substring(3);
@@ -356,7 +346,7 @@ namespace Calvalin.Servers
 
         private void AddErrorReport(byte[] body)
         {
-            var report = new ErrorReport();
+            var report = new ErrorRequest();
             var input = new CodedInputStream(body);
             uint tag;
             while ((tag = input.ReadTag()) != 0)

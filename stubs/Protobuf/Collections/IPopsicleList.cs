@@ -5,6 +5,5 @@ namespace Google.ProtocolBuffers.Collections
 {
     public interface IPopsicleList<T> : IList<T>
     {
-        void Add(IEnumerable<T> collection);
     }
 }

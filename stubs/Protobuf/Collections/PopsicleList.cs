@@ -44,12 +44,6 @@ namespace Google.ProtocolBuffers.Collections
             _items.Add(item);
         }
 
-        public void Add(IEnumerable<T> collection)
-        {
-            CheckMutable();
-            _items.AddRange(collection);
-        }
-
         public void Insert(int index, T item)
         {
             CheckMutable();

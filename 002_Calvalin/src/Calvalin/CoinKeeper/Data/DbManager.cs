@@ -8,7 +8,8 @@ namespace Calvalin.CoinKeeper.Data
 {
     /// <summary>
     /// Owns the one connection to CoinKeeper2.db3 in the documents folder and creates the current
-    /// tables and indexes when they are missing. Dates are stored as "yyyy-MM-dd HH:mm:ss" text,
+    /// tables and indexes when the file is new; an older file keeps its schema for the migrations,
+    /// whose indexes name columns it may not have yet. Dates are stored as "yyyy-MM-dd HH:mm:ss" text,
     /// the layout the migrations rewrite with SUBSTR, so bound dates compare correctly as strings.
     /// </summary>
     public class DbManager : IDbManager
@@ -40,13 +41,18 @@ namespace Calvalin.CoinKeeper.Data
                 Directory.CreateDirectory(folder);
             }
 
+            string path = Path.Combine(folder, DbFileName);
+            bool isNew = !File.Exists(path);
             var connectionString = new SQLiteConnectionString(
-                Path.Combine(folder, DbFileName),
+                path,
                 SQLiteOpenFlags.ReadWrite | SQLiteOpenFlags.Create | SQLiteOpenFlags.FullMutex,
                 false,
                 dateTimeStringFormat: DateTimeFormat);
             _connection = new SQLiteConnection(connectionString);
-            CreateSchema();
+            if (isNew)
+            {
+                CreateSchema();
+            }
         }
 
         public int ExecuteNonQuery(string sql, params object[] args)

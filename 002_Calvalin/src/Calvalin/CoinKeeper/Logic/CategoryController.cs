@@ -608,7 +608,7 @@ namespace Calvalin.CoinKeeper.Logic
         _transactionService.DeleteForCategory(uid); 
         relatedChildCategories.ForEach((c) =>
         {
-          // Null entries can appear in the list and are skipped.
+          // Null entries are skipped.
           if (c != null)
             _categoryService.Update(c);
         });
@@ -970,7 +970,7 @@ namespace Calvalin.CoinKeeper.Logic
       if (onDelete == OnDeleteSubcategory.RemoveTransactions)
       {
         _recurringService.DeleteForCategory(uid);
-        relatedChildCategories.ForEach((c) => { if (c != null) _categoryService.Update(c); });
+        relatedChildCategories.ForEach((c) => _categoryService.Update(c));
         _transactionService.DeleteForCategory(uid); 
       }
 

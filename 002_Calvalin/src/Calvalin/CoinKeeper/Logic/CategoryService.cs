@@ -923,8 +923,9 @@ namespace Calvalin.CoinKeeper.Logic
                 }
             }
 
-            // Sources and destinations are merged without duplicates before being handed back.
-            categoriesToUpdate.AddRange(affectedSourceCategoriesWithParent.Union(affectedDestinationCategoriesWithParent).Distinct());
+            // Sources and destinations are merged without duplicates, and without parents that are
+            // not found, before being handed back.
+            categoriesToUpdate.AddRange(affectedSourceCategoriesWithParent.Union(affectedDestinationCategoriesWithParent).Distinct().Where(c => c != null));
         }
     }
 }

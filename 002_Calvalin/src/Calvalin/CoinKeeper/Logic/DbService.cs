@@ -572,13 +572,13 @@ WHERE
 			IList<Transaction> trs = this._transactionRepository.GetForPeriod(new DateTime(DateTime.Now.Year, DateTime.Now.Month, 1).Date, DateTime.Now.Date.AddDays(1));
 			foreach (Transaction t in trs)
 			{
-				Category destinationCategory = categoriesToUpdate.Find(c => c.Uid == t.DestinationUid) ?? this._categoryRepository.GetByUid(t.DestinationUid);
-				Category sourceCategory = categoriesToUpdate.Find(c => c.Uid == t.SourceUid) ?? this._categoryRepository.GetByUid(t.SourceUid);
+				Category destinationCategory = this.FindOrLoad(categoriesToUpdate, t.DestinationUid);
+				Category sourceCategory = this.FindOrLoad(categoriesToUpdate, t.SourceUid);
 				// A parent gets the expense amount as well, so a parent expense total includes its
 				// subcategories.
 				Category parentCategory = string.IsNullOrEmpty(destinationCategory.ParentUid)
 					? null
-					: categoriesToUpdate.Find(c => c.Uid == destinationCategory.ParentUid) ?? this._categoryRepository.GetByUid(destinationCategory.ParentUid);
+					: this.FindOrLoad(categoriesToUpdate, destinationCategory.ParentUid);
 
 				if (sourceCategory.CategoryType == CategoryTypesEnum.Income)
 				{
@@ -620,8 +620,8 @@ WHERE
 			IList<Transaction> trs = this._transactionRepository.GetForPeriod(startDateInclude, endDateExclude);
 			foreach (Transaction t in trs)
 			{
-				Category s = categoriesToUpdate.Find(c => c.Uid == t.SourceUid) ?? this._categoryRepository.GetByUid(t.SourceUid);
-				Category d = categoriesToUpdate.Find(c => c.Uid == t.DestinationUid) ?? this._categoryRepository.GetByUid(t.DestinationUid);
+				Category s = this.FindOrLoad(categoriesToUpdate, t.SourceUid);
+				Category d = this.FindOrLoad(categoriesToUpdate, t.DestinationUid);
 
 				// Money leaving an account or goal is returned with +=. Money taken from an income
 				// category is removed with -=, because income amounts grow as money is earned.
@@ -650,7 +650,7 @@ WHERE
 
 						if (!string.IsNullOrEmpty(d.ParentUid))
 						{
-							Category p = categoriesToUpdate.Find(c => c.Uid == d.ParentUid) ?? this._categoryRepository.GetByUid(d.ParentUid);
+							Category p = this.FindOrLoad(categoriesToUpdate, d.ParentUid);
 							p.Amount -= t.DestinationAmount;
 
 							categoriesToUpdate.Add(p);
@@ -705,7 +705,7 @@ WHERE
 					// not only expenses.
 					if (!string.IsNullOrEmpty(d.ParentUid))
 					{
-						Category p = categoriesToUpdate.Find(c => c.Uid == d.ParentUid) ?? this._categoryRepository.GetByUid(d.ParentUid);
+						Category p = this.FindOrLoad(categoriesToUpdate, d.ParentUid);
 						p.Amount -= t.DestinationAmount;
 						categoriesToUpdate.Add(p);
 					}
@@ -948,6 +948,11 @@ UPDATE [RecurringTransaction]
 			// different objects may still be added twice.
 			if (forUpdate.Contains(c) == false)
 				forUpdate.Add(c);
+		}
+
+		private Category FindOrLoad(List<Category> loaded, string uid)
+		{
+			return loaded.Find(c => c.Uid == uid) ?? this._categoryRepository.GetByUid(uid);
 		}
 
 		private bool IsIncomeOrExpense(Category c)

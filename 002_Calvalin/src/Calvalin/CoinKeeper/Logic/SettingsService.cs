@@ -129,10 +129,7 @@ namespace Calvalin.CoinKeeper.Logic
             if (index < 0 || index >= tutorialsCount) return false; // не каждый туториал нужно показывать
 
             // показан ли i-й туториал?
-            var tutorialsArray = GetStringArray(tutorialsShownKey);
-            // A missing array, or one of the wrong length, is reset as in GetTutoialsState.
-            if (tutorialsArray == null || tutorialsArray.Length != tutorialsCount) tutorialsArray = MarkAllTutorialsAsShown();
-            return tutorialsArray[index] == tutorialShown;
+            return GetTutoialsState()[index];
         }
 
         public void SetTutorialShown(int index)

@@ -439,7 +439,6 @@ namespace Calvalin.CoinKeeper.Logic
                         _categoryService.UpdateAmountsForRelatedCategories(serverCategory, updatedCategories);
                         _categoryRepository.Delete(serverCategory.Uid, true, serverCategory.Timestamp);
                         _transactionRepository.DeleteForCategory(serverCategory.Uid);
-                        updatedCategories.RemoveAll(c => c == null);
                         updatedCategories.ForEach(c => _categoryService.Update(c));
                         updatedCategories.ForEach(c => updated.Add(c));
 

@@ -583,6 +583,7 @@ namespace Calvalin.CoinKeeper.Logic
             }
             catch (ArithmeticException)
             {
+                _dbService.RollbackTransaction();
                 caller.ShowAlert(Text.Current.ArithmeticOverflow);
                 return null;
             }
