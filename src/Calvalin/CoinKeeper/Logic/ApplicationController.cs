@@ -437,8 +437,8 @@ namespace Calvalin.CoinKeeper.Logic
             // day check!
             if (_settingsService.DailyReportsEnabled)
             {
-                DateTime s = _settingsService.LastOperationDate;
-                if (s == DateTime.MinValue)
+                DateTime reportDay = _settingsService.LastOperationDate;
+                if (reportDay == DateTime.MinValue)
                 {
                     return;
                 }
@@ -446,12 +446,12 @@ namespace Calvalin.CoinKeeper.Logic
                 // A date equal to today would report a day that is still in progress, so the
                 // previous operation day is used. This relies on Last7OperationDays holding the
                 // newest day at index 0.
-                if (s == DateTime.Now.Date)
+                if (reportDay == DateTime.Now.Date)
                 {
                     DateTime[] days = _settingsService.Last7OperationDays;
                     if (days.Length > 1)
                     {
-                        s = days[1];
+                        reportDay = days[1];
                     }
                     else
                     {
@@ -461,9 +461,9 @@ namespace Calvalin.CoinKeeper.Logic
 
                 // A day is reported only if it is later than the last shown report, so the same
                 // day never shows twice.
-                if (s > _settingsService.LastTimeDayReportShown)
+                if (reportDay > _settingsService.LastTimeDayReportShown)
                 {
-                    RequestDayCheck(s);
+                    RequestDayCheck(reportDay);
                 }
             }
         }

@@ -240,18 +240,18 @@ namespace Calvalin.CoinKeeper.Logic
     /// </summary>
     public string GetAutocreatedCategoriesDescription(IEnumerable<Category> createdCategories)
     {
-      var categoryNames = string.Empty;
+      var description = string.Empty;
       if (createdCategories.Count() > 0)
       {
         var names = string.Join(", ", createdCategories.Select(c => c.Name));
-        categoryNames = string.Format("{0}: {1}", Text.Current.RecommendedBudgetCreated, names);
+        description = string.Format("{0}: {1}", Text.Current.RecommendedBudgetCreated, names);
       }
       else
       {
-        categoryNames = Text.Current.RecommendedBudgetNotCreated;
+        description = Text.Current.RecommendedBudgetNotCreated;
       }
 
-      return categoryNames;
+      return description;
     }
 
     public IList<Category> GetAllWithoutSubcategories()
@@ -1007,25 +1007,25 @@ namespace Calvalin.CoinKeeper.Logic
     /// </summary>
     public int GetCategoryCount(CategoryTypesEnum categoryType)
     {
-      var categories = 0;
+      var count = 0;
       if (categoryType == CategoryTypesEnum.Income)
       {
-        categories = GetIncomes().Count;
+        count = GetIncomes().Count;
       }
       else if (categoryType == CategoryTypesEnum.Account)
       {
-        categories = GetAccounts().Count;
+        count = GetAccounts().Count;
       }
       else if (categoryType == CategoryTypesEnum.Expense)
       {
-        categories = GetExpenses().Count;
+        count = GetExpenses().Count;
       }
       else
       {
-        categories = GetGoals().Count;
+        count = GetGoals().Count;
       }
 
-      return categories;
+      return count;
     }
   }
 }

@@ -337,7 +337,7 @@ namespace Calvalin.CoinKeeper.Logic
             var periodizedLimitAmount = category.PeriodizedLimitAmount;
             // The limit is hidden for accounts, for a zero limit, or when the setting turns
             // budgeting values off.
-            var hideLimitAmount = IsCategory(category) || ShouldHideLimitAmountFor(category);
+            var hideLimitAmount = IsAccount(category) || ShouldHideLimitAmountFor(category);
 
             switch (displayMode)
             {
@@ -356,7 +356,7 @@ namespace Calvalin.CoinKeeper.Logic
             return description;
         }
 
-        private bool IsCategory(Category category)
+        private bool IsAccount(Category category)
         {
             return category.CategoryType == CategoryTypesEnum.Account;
         }
@@ -374,13 +374,13 @@ namespace Calvalin.CoinKeeper.Logic
             var budgetPeriod = _budgetingPeriodsService.CreateBudgetingDateInterval(_budgetingPeriodsService.GetCurrentPeriodNumber(false), false);
             var budgetPeriodCustom = new DateInterval(budgetPeriod.StartDateInclude, true, budgetPeriod.EndDateExclude, true);
             var uids = categories.Select(c => c.Uid);
-            var transactionCountForGoalDictionary = _transactionRepository.GetTransactionCountForCategoryAndItsSubcategories(uids, budgetPeriodCustom);
+            var transactionCountForCategoryDictionary = _transactionRepository.GetTransactionCountForCategoryAndItsSubcategories(uids, budgetPeriodCustom);
             var periodDaysCount = _budgetingPeriodsService.GetNumberOfDaysInCurrentPeriod(false);
-            var periodDaysLeftCount = 0;
-            var daysLeftFromCurrentPeriod = _budgetingPeriodsService.GetNumberOfDaysFromCurrentPeriodStart(false);
+            var periodDaysPassedCount = 0;
+            var daysFromCurrentPeriodStart = _budgetingPeriodsService.GetNumberOfDaysFromCurrentPeriodStart(false);
             // This threshold keeps orange from appearing after only a few transactions. It scales
             // with the period length.
-            var minTransactionCountForRedColor = GetMinTransactionCountForRedColor(_settingsService.DurationOfPeriod);
+            var minTransactionCountForOrangeColor = GetMinTransactionCountForOrangeColor(_settingsService.DurationOfPeriod);
 
             foreach (var category in categories)
             {
@@ -403,18 +403,18 @@ namespace Calvalin.CoinKeeper.Logic
                 // creation 5 days after the start leaves 7.
                 if (category.CreatedDate >= budgetPeriod.StartDateInclude)
                 {
-                    var daysBetweenStartAndSubcategoriesStart = (category.CreatedDate - budgetPeriod.StartDateInclude).TotalDays;
-                    var daysFromSubcategoriesStartToToday = (int)Math.Round(daysBetweenStartAndSubcategoriesStart);
-                    periodDaysLeftCount = daysLeftFromCurrentPeriod - daysFromSubcategoriesStartToToday;
+                    var daysBetweenPeriodStartAndCreation = (category.CreatedDate - budgetPeriod.StartDateInclude).TotalDays;
+                    var daysFromPeriodStartToCreation = (int)Math.Round(daysBetweenPeriodStartAndCreation);
+                    periodDaysPassedCount = daysFromCurrentPeriodStart - daysFromPeriodStartToCreation;
                 }
                 else
                 {
-                    periodDaysLeftCount = daysLeftFromCurrentPeriod;
+                    periodDaysPassedCount = daysFromCurrentPeriodStart;
                 }
 
                 // A negative count or an empty period would make the time ratio meaningless, so
                 // the colour is gray.
-                if (periodDaysCount == 0 || periodDaysLeftCount < 0)
+                if (periodDaysCount == 0 || periodDaysPassedCount < 0)
                 {
                     colors[category.Uid] = ExpenseColor.Gray;
                     continue;
@@ -428,8 +428,8 @@ namespace Calvalin.CoinKeeper.Logic
 
                 // Elapsed share of the period, e.g. 15 / 30 = 0.5. It is compared with the spent
                 // share below.
-                var timeRacio = (float)periodDaysLeftCount / periodDaysCount;
-                var transactionCountForGoal = transactionCountForGoalDictionary.ContainsKey(category.Uid) ? transactionCountForGoalDictionary[category.Uid] : 0;
+                var timeRacio = (float)periodDaysPassedCount / periodDaysCount;
+                var transactionCountForCategory = transactionCountForCategoryDictionary.ContainsKey(category.Uid) ? transactionCountForCategoryDictionary[category.Uid] : 0;
 
                 // The order of these checks matters. Overspending wins first. Orange needs
                 // spending ahead of time by more than a 1.2 margin and enough transactions in the
@@ -439,7 +439,7 @@ namespace Calvalin.CoinKeeper.Logic
                 {
                     colors[category.Uid] = ExpenseColor.Red;
                 }
-                else if (timeRacio < amountRacio / 1.2f && transactionCountForGoal >= minTransactionCountForRedColor)
+                else if (timeRacio < amountRacio / 1.2f && transactionCountForCategory >= minTransactionCountForOrangeColor)
                 {
                     colors[category.Uid] = ExpenseColor.Orange;
                 }
@@ -473,7 +473,7 @@ namespace Calvalin.CoinKeeper.Logic
         /// Maps the period length to the least number of transactions needed for orange, e.g. 6 for
         /// a month. An unlisted duration throws.
         /// </summary>
-        private static int GetMinTransactionCountForRedColor(DurationOfPeriodEnum durationOfPeriod)
+        private static int GetMinTransactionCountForOrangeColor(DurationOfPeriodEnum durationOfPeriod)
         {
             var count = 0;
             switch (durationOfPeriod)
@@ -538,13 +538,13 @@ namespace Calvalin.CoinKeeper.Logic
         public void UpdateCategoriesForTransaction(Category source, Category destination, decimal srcAmount, decimal dstAmount, DateTime date)
         {
             var transactionDate = date.Date;
-            // "today" holds the start of the current budget period. "before" means earlier than
-            // that start. "after" means from the start up to the present moment, so future-dated
-            // transactions never change any amount.
+            // "before" means earlier than the start of the current budget period. "after" means
+            // from the start up to the present moment, so future-dated transactions never change
+            // any amount.
             var thisPeriodInterval = _budgetingPeriodsService.CreateBudgetingDateInterval(_budgetingPeriodsService.GetCurrentPeriodNumber(false), false);
-            var today = thisPeriodInterval.StartDateInclude;
-            var before = transactionDate < today;
-            var after = today <= transactionDate && transactionDate <= DateTime.Now;
+            var periodStart = thisPeriodInterval.StartDateInclude;
+            var before = transactionDate < periodStart;
+            var after = periodStart <= transactionDate && transactionDate <= DateTime.Now;
 
             // Income and expense totals only count transactions inside the current period.
             // Accounts and goals hold running balances, so they also take earlier dates.

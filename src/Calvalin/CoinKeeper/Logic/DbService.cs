@@ -167,10 +167,10 @@ namespace Calvalin.CoinKeeper.Logic
 		/// </summary>
 		private void MakeMigration()
 		{
-			// This local path hides the constant of the same name. The old database file is opened
-			// from the documents folder on every run, even when no version-1 step is needed.
-			string dbV1Name = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), DbService.dbV1Name);
-			SQLiteConnection dbV1Connection = new SQLiteConnection(dbV1Name);
+			// The old database file is opened from the documents folder on every run, even when no
+			// version-1 step is needed.
+			string dbV1Path = Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments), DbService.dbV1Name);
+			SQLiteConnection dbV1Connection = new SQLiteConnection(dbV1Path);
 			
 			// create column only if needed
 			if (this._settingsService.CurrentLogicVersion < 5)

@@ -17,7 +17,7 @@ namespace Calvalin.CoinKeeper.Logic {
 
 		IDeviceInfo _deviceInfo;
 
-		IDeviceStorage _errorHelper;
+		IDeviceStorage _deviceStorage;
 
 		public ErrorHandler() {
 		}
@@ -32,7 +32,7 @@ namespace Calvalin.CoinKeeper.Logic {
 
 		public void Init(string appName, string version, IDeviceInfo deviceInfo, IDeviceStorage iDeviceStorage) {
 
-			_errorHelper = iDeviceStorage;
+			_deviceStorage = iDeviceStorage;
 			_appName = appName;
 			_version = version;
 			_deviceInfo = deviceInfo;
@@ -117,7 +117,7 @@ namespace Calvalin.CoinKeeper.Logic {
                 var encodedString = EncodeTo64(bytes);
                 // Only one report is kept under the key "error"; each new save replaces the
                 // previous one.
-                _errorHelper.Save(encodedString, "error");
+                _deviceStorage.Save(encodedString, "error");
 			} catch {
 			}
 		}
@@ -127,14 +127,14 @@ namespace Calvalin.CoinKeeper.Logic {
 		private void DeleteError() {
             // Overwrites with an empty string instead of removing, which LoadError treats as no
             // pending report.
-            _errorHelper.Save(string.Empty, "error");
+            _deviceStorage.Save(string.Empty, "error");
 		}
 		/// <summary>
 		/// Get error from file
 		/// </summary>
 		/// <returns>error from file</returns>
 		private string LoadError() {
-            return _errorHelper.Load("error"); ;
+            return _deviceStorage.Load("error"); ;
 		}
 		/// <summary>
 		/// Upload error to web server.

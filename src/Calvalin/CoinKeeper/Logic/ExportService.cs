@@ -201,10 +201,10 @@ namespace Calvalin.CoinKeeper.Logic
         // Sorts categories so that subcategories are appended to their parent category
         private IList<Category> SortSubcategoriesByParent(IList<Category> categories)
         {
-            var categoriesC = new List<Category>(categories);
+            var categoriesCopy = new List<Category>(categories);
             var alreadySorted = new List<Category>();
 
-            foreach (var category in categoriesC)
+            foreach (var category in categoriesCopy)
             {
                 // Skipping rows with a parent keeps each subcategory from appearing on its own; it
                 // is added only after its parent.
@@ -215,7 +215,7 @@ namespace Calvalin.CoinKeeper.Logic
 
                 alreadySorted.Add(category);
 
-                var subcategories = categoriesC.Where(c => c.ParentUid == category.Uid).ToList();
+                var subcategories = categoriesCopy.Where(c => c.ParentUid == category.Uid).ToList();
                 foreach (var subcategory in subcategories)
                 {
                     alreadySorted.Add(subcategory);
@@ -379,46 +379,46 @@ namespace Calvalin.CoinKeeper.Logic
                 // GetAllCategories is used so that inactive categories still resolve.
                 var sourceCategory = categories.Where(c => c.Uid == transaction.SourceUid).ToList()[0];
                 var toCategory = categories.Where(c => c.Uid == transaction.DestinationUid).ToList()[0];
-                var toPrimaryCategory = categories.Where(c => toCategory.ParentUid == c.Uid).ToList();
+                var toPrimaryCategories = categories.Where(c => toCategory.ParentUid == c.Uid).ToList();
                 // Null means the destination is top-level, so the "to" column then holds only its
                 // own name.
-                var toPrimaryCategoryName = toPrimaryCategory.Count <= 0 ? null : toPrimaryCategory[0];
+                var toPrimaryCategory = toPrimaryCategories.Count <= 0 ? null : toPrimaryCategories[0];
 
 
                 var date = transaction.Date.Date.ToShortDateString();
-                string TransactionType;
+                string transactionType;
                 switch (transaction.TransactionType)
                 {
                     case Data.TransactionTypesEnum.TransferBetweenAccounts:
-                        TransactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportTransfer;
+                        transactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportTransfer;
                         break;
                     case Data.TransactionTypesEnum.Expense:
-                        TransactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportExpense;
+                        transactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportExpense;
                         break;
                     case Data.TransactionTypesEnum.Saving:
-                        TransactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportSaving;
+                        transactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportSaving;
                         break;
                     case Data.TransactionTypesEnum.ReturnFromGoalToAccount:
-                        TransactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportTransfer;
+                        transactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportTransfer;
                         break;
                     case Data.TransactionTypesEnum.SavingFromAccount:
-                        TransactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportExpense;
+                        transactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportExpense;
                         break;
                     case Data.TransactionTypesEnum.TransferBetweenGoals:
-                        TransactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportTransfer;
+                        transactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportTransfer;
                         break;
                     case Data.TransactionTypesEnum.Income:
-                        TransactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportIncome;
+                        transactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportIncome;
                         break;
                     case Data.TransactionTypesEnum.ReturnFromGoal:
-                        TransactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportSaving;
+                        transactionType = Calvalin.CoinKeeper.Data.Text.Current.ExportSaving;
                         break;
                     default:
-                        TransactionType = string.Empty;
+                        transactionType = string.Empty;
                         break;
                 }
                 var from = sourceCategory.Name; 
-                var to = toPrimaryCategoryName == null ? toCategory.Name : string.Format("{0}/{1}", toPrimaryCategoryName.Name, toCategory.Name);
+                var to = toPrimaryCategory == null ? toCategory.Name : string.Format("{0}/{1}", toPrimaryCategory.Name, toCategory.Name);
                 var amountFrom = transaction.SourceAmount.ToString();
                 var currencyFrom = sourceCategory.CurrencyId;
                 var amountTo = transaction.DestinationAmount.ToString();
@@ -461,7 +461,7 @@ namespace Calvalin.CoinKeeper.Logic
                 var row = new[]
                 {
                     date,
-                    TransactionType,
+                    transactionType,
                     from,
                     to,
                     amountFrom,

@@ -207,8 +207,8 @@ namespace Calvalin.CoinKeeper.Logic
                         bool isDecember = result.Month == MonthsInAYear;
                         bool isFromFirstToFifteenth = date.Day <= 15;
                         bool isFebruary = result.Month == 2;
-                        bool isFromFirstToFourteenth = date.Day < DaysInTwoWeeks;
-                        bool isFromFifteenthToMonthEnd = date.Day > 15;
+                        bool isFromFirstToThirteenth = date.Day < DaysInTwoWeeks;
+                        bool isFromSixteenthToMonthEnd = date.Day > 15;
                         // Outside February, a day from 1 to 15 moves forward 15 days, so 3 Mar
                         // becomes 18 Mar. A later day moves to the day minus 15 in the following
                         // month, so 20 Mar becomes 5 Apr. December rolls over into January of the
@@ -236,12 +236,12 @@ namespace Calvalin.CoinKeeper.Logic
                             // In February, a day from 1 to 13 moves forward 15 days. A day after
                             // the 15th lands in March on the day minus 15, so 20 Feb becomes 5
                             // Mar. Day 14 lands on 28 Feb, and day 15 also reaches that branch.
-                            if (isFromFirstToFourteenth)
+                            if (isFromFirstToThirteenth)
                             {
                                 return result.AddDays(DaysInTwoWeeks + 1);
                             }
                             else
-                                if (isFromFifteenthToMonthEnd)
+                                if (isFromSixteenthToMonthEnd)
                                 {
                                     return new DateTime(result.Year, 3, date.Day - 15);
                                 }

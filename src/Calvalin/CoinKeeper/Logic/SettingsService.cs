@@ -275,13 +275,13 @@ namespace Calvalin.CoinKeeper.Logic
         public bool TryGetCurrency(string currencyCode, out decimal value)
         {
             var stringValue = GetString(currencyRatePrefix + currencyCode);
-            decimal currentDCurrency;
+            decimal rate;
             // The rate is stored and read with the invariant culture, so a stored value like "0.5"
             // reads back the same whatever the device locale. Only a decimal point is allowed:
             // signs and thousands separators fail to parse.
-            if (stringValue != null && decimal.TryParse(stringValue, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out currentDCurrency))
+            if (stringValue != null && decimal.TryParse(stringValue, NumberStyles.AllowDecimalPoint, CultureInfo.InvariantCulture, out rate))
             {
-                value = currentDCurrency;
+                value = rate;
                 return true;
             }
             else

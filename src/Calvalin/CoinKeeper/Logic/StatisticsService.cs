@@ -366,7 +366,7 @@ namespace Calvalin.CoinKeeper.Logic
         public IList<Category> HistoryFilterExpenses()
         {
             IList<Category> allExpenses = _categoryController.GetExpenses();
-            List<Category> categoriesWithTransactions = new List<Category>();
+            List<Category> expensesWithoutTransactions = new List<Category>();
             for (int i = 0; i < allExpenses.Count; i++)
             {
                 if (_transactionService.GetForCategory(allExpenses[i].Uid).Count() == 0)
@@ -374,28 +374,27 @@ namespace Calvalin.CoinKeeper.Logic
                     IList<Category> subcategoriesFor = _categoryController.GetSubcategoriesFor(allExpenses[i].Uid);
                     if (subcategoriesFor.Count() == 0)
                     {
-                        categoriesWithTransactions.Add(allExpenses[i]);
+                        expensesWithoutTransactions.Add(allExpenses[i]);
                     }
                     else
                     {
-                        int subcategoriesFromCategoryWithTransactions = 0;
+                        int subcategoriesWithoutTransactionsCount = 0;
                         foreach (Category category in subcategoriesFor)
                         {
                             if (_transactionService.GetForCategory(category.Uid).Count() == 0)
                             {
-                                subcategoriesFromCategoryWithTransactions++;
+                                subcategoriesWithoutTransactionsCount++;
                             }
                         }
-                        // The counter actually counts subcategories without transactions. Equality
-                        // with the total means every subcategory is empty.
-                        if (subcategoriesFromCategoryWithTransactions == subcategoriesFor.Count())
+                        // Equality with the total means every subcategory is empty.
+                        if (subcategoriesWithoutTransactionsCount == subcategoriesFor.Count())
                         {
-                            categoriesWithTransactions.Add(allExpenses[i]);
+                            expensesWithoutTransactions.Add(allExpenses[i]);
                         }
                     }
                 }
             }
-            return allExpenses.Except(categoriesWithTransactions).ToList();
+            return allExpenses.Except(expensesWithoutTransactions).ToList();
         }
 
         public IList<Category> HistoryFilterGoals()

@@ -38,7 +38,7 @@ namespace Calvalin.CoinKeeper.Logic
 		
         public event Action SyncStarted;
         public event Action SyncCompleted;
-		private int _syncStatus;
+		private int _runningSyncCount;
 		
 		public LicenseManager LicenseManager { get; set; }
 
@@ -273,7 +273,7 @@ namespace Calvalin.CoinKeeper.Logic
 		{
 			lock (_syncStatusLock)
             {
-                _syncStatus++;
+                _runningSyncCount++;
             }
             
             if (SyncStarted != null)
@@ -364,7 +364,7 @@ namespace Calvalin.CoinKeeper.Logic
 		    // handler can start a new sync.
 		    lock (_syncStatusLock)
 		    {
-		        _syncStatus--;
+		        _runningSyncCount--;
 		    }
             
             // State is used without a null check, so every SyncAsync call must pass a SyncState.
@@ -471,7 +471,7 @@ namespace Calvalin.CoinKeeper.Logic
 			{
 				lock (_syncStatusLock)
 				{
-					return _syncStatus > 0;
+					return _runningSyncCount > 0;
 				}
 			}
         }
