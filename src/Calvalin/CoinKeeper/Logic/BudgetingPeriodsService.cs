@@ -277,11 +277,11 @@ namespace Calvalin.CoinKeeper.Logic
         /// Interval that includes its start and excludes its end, both taken from this service for
         /// the given period number.
         /// </summary>
-        private class BubgetingDateInterval : DateInterval
+        private class BudgetingDateInterval : DateInterval
         {
             BudgetingPeriodsService _budgetingPeriodsService;
 
-            public BubgetingDateInterval(
+            public BudgetingDateInterval(
                 int periodNumber, 
                 bool considerPeriodForStatisticsSetting, 
                 BudgetingPeriodsService budgetingPeriodsService)
@@ -345,8 +345,8 @@ namespace Calvalin.CoinKeeper.Logic
             var cultureInfo = Text.GetCurrentCultureInfo();
             // Labels the default calendar month holding the date, not necessarily the date's own
             // month.
-            var intarval = this.CreateDefaultMonthBudgetingDateInterval(periodStartDate);
-            return intarval.StartDateInclude.ToString("MMM", cultureInfo);
+            var interval = this.CreateDefaultMonthBudgetingDateInterval(periodStartDate);
+            return interval.StartDateInclude.ToString("MMM", cultureInfo);
         }
 
         [Obsolete]
@@ -407,7 +407,7 @@ namespace Calvalin.CoinKeeper.Logic
 
         public DateInterval CreateBudgetingDateInterval(int periodNumber, bool considerPeriodForStatisticsSetting)
         {
-            var result =  new BubgetingDateInterval(
+            var result =  new BudgetingDateInterval(
                 periodNumber, considerPeriodForStatisticsSetting, this);
 
             return result;
@@ -419,7 +419,7 @@ namespace Calvalin.CoinKeeper.Logic
             // at the date.
             int periodNumber = this.GetPeriodNumber(date, considerPeriodForStatisticsSetting);
 
-            var result = new BubgetingDateInterval(
+            var result = new BudgetingDateInterval(
                 periodNumber, considerPeriodForStatisticsSetting, this);
 
             return result;

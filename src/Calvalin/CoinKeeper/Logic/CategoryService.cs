@@ -394,7 +394,7 @@ namespace Calvalin.CoinKeeper.Logic
 
                 // Spent share of the periodized limit, e.g. 300 / 1000 = 0.3. A zero limit yields
                 // 1, but such categories are grayed further down before the ratio is used.
-                var amountRacio = (float)(category.PeriodizedLimitAmount != 0 
+                var amountRatio = (float)(category.PeriodizedLimitAmount != 0 
                     ? category.Amount / category.PeriodizedLimitAmount 
                     : 1M);
 
@@ -428,26 +428,26 @@ namespace Calvalin.CoinKeeper.Logic
 
                 // Elapsed share of the period, e.g. 15 / 30 = 0.5. It is compared with the spent
                 // share below.
-                var timeRacio = (float)periodDaysPassedCount / periodDaysCount;
+                var timeRatio = (float)periodDaysPassedCount / periodDaysCount;
                 var transactionCountForCategory = transactionCountForCategoryDictionary.ContainsKey(category.Uid) ? transactionCountForCategoryDictionary[category.Uid] : 0;
 
                 // The order of these checks matters. Overspending wins first. Orange needs
                 // spending ahead of time by more than a 1.2 margin and enough transactions in the
                 // period, e.g. 0.9 / 1.2 = 0.75 > 0.5. Otherwise spending at or behind time is
                 // green or light green.
-                if (amountRacio > 1)
+                if (amountRatio > 1)
                 {
                     colors[category.Uid] = ExpenseColor.Red;
                 }
-                else if (timeRacio < amountRacio / 1.2f && transactionCountForCategory >= minTransactionCountForOrangeColor)
+                else if (timeRatio < amountRatio / 1.2f && transactionCountForCategory >= minTransactionCountForOrangeColor)
                 {
                     colors[category.Uid] = ExpenseColor.Orange;
                 }
-                else if (timeRacio >= amountRacio)
+                else if (timeRatio >= amountRatio)
                 {
                     // Exactly 1 means the limit is fully used, but no earlier than the elapsed
                     // time allows.
-                    if (amountRacio == 1)
+                    if (amountRatio == 1)
                     {
                         colors[category.Uid] = ExpenseColor.Green;
                     }
@@ -456,7 +456,7 @@ namespace Calvalin.CoinKeeper.Logic
                         colors[category.Uid] = ExpenseColor.LightGreen;
                     }
                 }
-                else if (timeRacio < amountRacio)
+                else if (timeRatio < amountRatio)
                 {
                     colors[category.Uid] = ExpenseColor.Gray;
                 }

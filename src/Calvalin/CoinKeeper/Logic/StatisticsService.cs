@@ -202,27 +202,27 @@ namespace Calvalin.CoinKeeper.Logic
             IList<DbHelper.AmountStatistics> statistics = _statisticsManager.GetDayStatistics(date);
             DayStatistics dayStat = new DayStatistics();
 
-            foreach (DbHelper.AmountStatistics liAmStat in statistics)
+            foreach (DbHelper.AmountStatistics amountStat in statistics)
             {
-                if (liAmStat.Amount > 0)
+                if (amountStat.Amount > 0)
                 {
-                    dayStat.IncomeAmount += liAmStat.Amount;
+                    dayStat.IncomeAmount += amountStat.Amount;
                 }
                 else
                 {
-                    dayStat.ExpenseAmount += liAmStat.Amount;
+                    dayStat.ExpenseAmount += amountStat.Amount;
                 }
 
-                Category category = _categoryCache.Get(liAmStat.CategoryUid);
+                Category category = _categoryCache.Get(amountStat.CategoryUid);
                 // A category with a parent is grouped under that parent. The parent entry starts
                 // at zero here and gets the amount through AddSubcategoryDayStatisticsEntry, so
                 // the amount is not counted twice.
                 Category parentCategory = !string.IsNullOrEmpty(category.ParentUid) ? _categoryCache.Get(category.ParentUid) : null;
 
-                DayStatisticsEntry parentEntry = AddParentDayStatisticsEntryIfNeeded(dayStat, parentCategory ?? category, parentCategory != null ? 0 : liAmStat.Amount);
+                DayStatisticsEntry parentEntry = AddParentDayStatisticsEntryIfNeeded(dayStat, parentCategory ?? category, parentCategory != null ? 0 : amountStat.Amount);
                 if (parentCategory != null)
                 {
-                    AddSubcategoryDayStatisticsEntry(parentEntry, category, liAmStat.Amount);
+                    AddSubcategoryDayStatisticsEntry(parentEntry, category, amountStat.Amount);
                 }
             }
 
@@ -634,8 +634,8 @@ namespace Calvalin.CoinKeeper.Logic
                             TotalAmount = internalStats[i].Amount
                         };
 
-                    CategoryPeriodStatistics periedStat = GetSubcategoryPeriodStat(internalStats[i]);
-                    newStatGroup.SubcategoryAmountStats.Add(periedStat);
+                    CategoryPeriodStatistics periodStat = GetSubcategoryPeriodStat(internalStats[i]);
+                    newStatGroup.SubcategoryAmountStats.Add(periodStat);
 
                     stats.Add(newStatGroup);
                     lastParentCategoryUid = internalStats[i].ParentUid;
@@ -644,8 +644,8 @@ namespace Calvalin.CoinKeeper.Logic
                 {
                     SubcategoryPeriodStatistics lastStatGroup = stats[stats.Count - 1];
                     lastStatGroup.TotalAmount += internalStats[i].Amount;
-                    CategoryPeriodStatistics periedStat = GetSubcategoryPeriodStat(internalStats[i]);
-                    lastStatGroup.SubcategoryAmountStats.Add(periedStat);
+                    CategoryPeriodStatistics periodStat = GetSubcategoryPeriodStat(internalStats[i]);
+                    lastStatGroup.SubcategoryAmountStats.Add(periodStat);
                 }
             }
 
