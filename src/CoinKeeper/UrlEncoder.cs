@@ -17,9 +17,9 @@ namespace CoinKeeper {
 					|| (b == (byte)'-') || (b == (byte)'_'))
 					builder.Append((char)b);
 				else if (b == (byte)' ')
-					builder.Append((char)'+');
+					builder.Append('+');
 				else {
-					builder.Append((char)'%');
+					builder.Append('%');
 					// Hex digits are uppercase and always two wide, so byte 10 becomes "%0A".
 					builder.Append(b.ToString("X2"));
 				}

@@ -4,7 +4,7 @@ using System.Linq;
 
 namespace Calvalin.CoinKeeper.Data
 {
-    public partial class StatisticsManager : IStatisticsManager
+    public class StatisticsManager : IStatisticsManager
     {
         // Live, non-virtual transactions t with their source category s and destination d.
         private const string From = " FROM \"Transaction\" t LEFT JOIN \"Category\" s ON s.Uid = t.SourceUid" +

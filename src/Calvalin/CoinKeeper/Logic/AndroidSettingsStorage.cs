@@ -80,8 +80,7 @@ namespace Calvalin.CoinKeeper.Logic
             ISharedPreferences app_preferences = Android.App.Application.Context.GetSharedPreferences(SHARED_PREF, FileCreationMode.Private);
             ISharedPreferencesEditor editor = app_preferences.Edit();
 
-            string temp = AndroidSettingsStorage.separator.ToString();
-            string text = string.Join(temp, value);
+            string text = string.Join(separator.ToString(), value);
             editor.PutString(key, text);
             editor.Commit();
         }
@@ -94,8 +93,7 @@ namespace Calvalin.CoinKeeper.Logic
             string prefsLine = app_preferences.GetString(key, string.Empty);
             // Splitting keeps empty items, so a stored empty array also reads back as one empty
             // string.
-            string[] value = prefsLine.Split(separator);
-            return value;
+            return prefsLine.Split(separator);
         }
     }
 }

@@ -405,8 +405,7 @@ namespace Calvalin.CoinKeeper.Logic
 
                     // After the loop, nextDate is the last date generated. Only the day part
                     // moves; the original time of day is kept.
-                    var date = nextDate;
-                    recurring.LastRecurred = new DateTime(date.Year, date.Month, date.Day, recurring.LastRecurred.Hour,
+                    recurring.LastRecurred = new DateTime(nextDate.Year, nextDate.Month, nextDate.Day, recurring.LastRecurred.Hour,
                                                           recurring.LastRecurred.Minute, recurring.LastRecurred.Second);
                 }
             }

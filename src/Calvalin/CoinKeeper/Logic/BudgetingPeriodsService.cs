@@ -407,10 +407,8 @@ namespace Calvalin.CoinKeeper.Logic
 
         public DateInterval CreateBudgetingDateInterval(int periodNumber, bool considerPeriodForStatisticsSetting)
         {
-            var result =  new BudgetingDateInterval(
+            return new BudgetingDateInterval(
                 periodNumber, considerPeriodForStatisticsSetting, this);
-
-            return result;
         }
 
         public DateInterval CreateBudgetingDateInterval(DateTime date, bool considerPeriodForStatisticsSetting)
@@ -419,10 +417,8 @@ namespace Calvalin.CoinKeeper.Logic
             // at the date.
             int periodNumber = this.GetPeriodNumber(date, considerPeriodForStatisticsSetting);
 
-            var result = new BudgetingDateInterval(
+            return new BudgetingDateInterval(
                 periodNumber, considerPeriodForStatisticsSetting, this);
-
-            return result;
         }
 
         public DateInterval CreateDefaultMonthBudgetingDateInterval(int periodNumber)

@@ -370,9 +370,7 @@ namespace Calvalin.CoinKeeper.Logic
       if (!CheckAmount(caller, limitAmountStr, out limitAmount, false, true, true))
         return null;
 
-      var income = Create(name, CategoryTypesEnum.Income, 0, limitAmount, icon, currencyId);
-
-      return income;
+      return Create(name, CategoryTypesEnum.Income, 0, limitAmount, icon, currencyId);
     }
 
     public Category CreateAccount(ICategoryView caller, string name, string icon, string currencyId, string amountStr)
@@ -389,8 +387,7 @@ namespace Calvalin.CoinKeeper.Logic
       if (!CheckAmount(caller, amountStr, out amount, true, true, true))
         return null;
 
-      var account = Create(name, CategoryTypesEnum.Account, amount, 0, icon, currencyId);
-      return account;
+      return Create(name, CategoryTypesEnum.Account, amount, 0, icon, currencyId);
     }
 
     public Category CreateExpense(ICategoryView caller, string name, string icon, string currencyId, string limitAmountStr)
@@ -405,8 +402,7 @@ namespace Calvalin.CoinKeeper.Logic
       if (!CheckAmount(caller, limitAmountStr, out limitAmount, false, true, true))
         return null;
 
-      var expense = Create(name, CategoryTypesEnum.Expense, 0, limitAmount, icon, currencyId);
-      return expense;
+      return Create(name, CategoryTypesEnum.Expense, 0, limitAmount, icon, currencyId);
     }
 
     public Category CreateSubcategory(ICategoryView caller, string parentUid, string name)
@@ -443,8 +439,7 @@ namespace Calvalin.CoinKeeper.Logic
       if (!CheckAmount(caller, limitAmountStr, out limitAmount, false, false, false))
         return null;
 
-      var goal = Create(name, CategoryTypesEnum.Goal, 0, limitAmount, icon, currencyId);
-      return goal;
+      return Create(name, CategoryTypesEnum.Goal, 0, limitAmount, icon, currencyId);
     }
 
     /// <summary>
@@ -990,7 +985,7 @@ namespace Calvalin.CoinKeeper.Logic
     {
       var isGeneralIcon = CategoryNames.IsGeneralIcon(category.Icon);
       var isAdditionalIcon = CategoryNames.IsAdditionalIcon(category.Icon);
-      var canDisplayAdditionalIcon = _settingsService.AdditionalIconsAvailable ? true : false;
+      var canDisplayAdditionalIcon = _settingsService.AdditionalIconsAvailable;
 
       if (isGeneralIcon || (isAdditionalIcon && canDisplayAdditionalIcon))
       {

@@ -100,9 +100,7 @@ namespace Calvalin.CoinKeeper.Logic {
 					Trace = e.StackTrace
 				};
 
-				var bytes = error.ToByteArray();
-
-				return bytes;
+				return error.ToByteArray();
 			} catch {
 				return null;
 			}
@@ -134,7 +132,7 @@ namespace Calvalin.CoinKeeper.Logic {
 		/// </summary>
 		/// <returns>error from file</returns>
 		private string LoadError() {
-            return _deviceStorage.Load("error"); ;
+            return _deviceStorage.Load("error");
 		}
 		/// <summary>
 		/// Upload error to web server.
@@ -169,9 +167,7 @@ namespace Calvalin.CoinKeeper.Logic {
 
 		private byte[] DecodeFrom64(string encodedData) {
 			
-			var decodedBytes = Convert.FromBase64String(encodedData);
-
-			return decodedBytes;
+			return Convert.FromBase64String(encodedData);
 		}
 
 	}

@@ -149,7 +149,7 @@ namespace Calvalin.CoinKeeper.Logic
             }
             else
             {
-                return _currencyService.FormatAmountForTransactionHistoryBar(new decimal(0), category.CurrencyId);
+                return _currencyService.FormatAmountForTransactionHistoryBar(0, category.CurrencyId);
             }
         }
 

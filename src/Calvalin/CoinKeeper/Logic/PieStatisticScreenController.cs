@@ -145,12 +145,11 @@ namespace Calvalin.CoinKeeper.Logic
 			IEnumerable<SubcategoryPeriodStatistics> statistics = GetPieStatistics();
 			string periodName = GetPeriodTitle();
 
-			var data = new PeriodData()
+			return new PeriodData()
 				    {
 				        Statistics = statistics,
 				        PeriodName = periodName
 				    };
-			return data;
 		}
 
 		IEnumerable<SubcategoryPeriodStatistics> GetPieStatistics()
@@ -164,10 +163,9 @@ namespace Calvalin.CoinKeeper.Logic
 
 		string GetPeriodTitle()
 		{
-			string periodTitle = !_timePeriodFilter.IsCustomPeriodEnabled
+			return !_timePeriodFilter.IsCustomPeriodEnabled
 				? GetPieTitleWithoutPeriodFilter()
 				: GetPieTitleWithTimePeriodFilter();
-			return periodTitle;
 		}
 
 		string GetPieTitleWithoutPeriodFilter()

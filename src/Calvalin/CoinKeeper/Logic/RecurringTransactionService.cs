@@ -34,11 +34,9 @@ namespace Calvalin.CoinKeeper.Logic
             decimal sourceAmount, decimal destinationAmount, string note, DateTime date)
         {
             DateTimeHelper.ThrowIfNotDate(date);
-            DateTime firstDate = date;
-            DateTime secondDate = DateTime.Now;
             // Periods are counted from the start date up to today with today excluded. A start of
             // 1 March with a weekly cadence, seen on 16 March, gives 15 days, which is 2 periods.
-            int passedPeriodsCount = PeriodCountsBetween(firstDate, secondDate.Date, recurringType);
+            int passedPeriodsCount = PeriodCountsBetween(date, DateTime.Now.Date, recurringType);
 
             RecurringTransaction recurring = new RecurringTransaction
                                              {

@@ -20,7 +20,7 @@ namespace Calvalin.CoinKeeper.Logic
             // or empty input, means the address is invalid.
             try
             {
-                var emailChecker = new MailAddress(email);
+                new MailAddress(email);
                 return true;
             }
             catch

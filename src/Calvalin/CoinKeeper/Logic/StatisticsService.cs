@@ -683,19 +683,18 @@ namespace Calvalin.CoinKeeper.Logic
 
         private CategoryPeriodStatistics GetCategoryPeriodStat(DbHelper.AmountStatistics amountStat, decimal totalAmount)
         {
-            CategoryPeriodStatistics periodStat = new CategoryPeriodStatistics
+            return new CategoryPeriodStatistics
             {
                 CategoryUid = amountStat.CategoryUid,
                 CategoryName = _categoryCache.Get(amountStat.CategoryUid).Name,
                 Amount = amountStat.Amount,
                 Percent = (float)(amountStat.Amount/totalAmount)
             };
-            return periodStat;
         }
 
         private CategoryPeriodStatistics GetSubcategoryPeriodStat(DbHelper.InternalSubcategoryPeriodStatistics internalStat)
         {
-            CategoryPeriodStatistics periodStat = new CategoryPeriodStatistics
+            return new CategoryPeriodStatistics
             {
                 CategoryUid = internalStat.SubcategoryUid,
                 CategoryName = internalStat.SubcategoryUid != internalStat.ParentUid 
@@ -704,7 +703,6 @@ namespace Calvalin.CoinKeeper.Logic
                 Amount = internalStat.Amount,
                 Percent = 0
             };
-            return periodStat;
         }
 
         private decimal CalculateTotalAmount(IList<DbHelper.AmountStatistics> amountStats)

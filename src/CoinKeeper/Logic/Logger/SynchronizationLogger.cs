@@ -31,8 +31,7 @@ namespace CoinKeeper.Logic.Logger
                 if (string.IsNullOrEmpty(_fileName))
                 {
                     var path = Environment.GetFolderPath(Environment.SpecialFolder.MyDocuments);
-                    var fileName = Path.Combine(path, "coinkeeper.log");
-                    this._fileName = fileName;
+                    this._fileName = Path.Combine(path, "coinkeeper.log");
 
                     // This call re-enters FileName, but _fileName is already set, so the recursion
                     // stops after one level.
