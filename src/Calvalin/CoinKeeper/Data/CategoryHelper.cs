@@ -51,7 +51,7 @@ namespace Calvalin.CoinKeeper.Data
                 case DurationOfPeriodEnum.FourWeeks:
                     return 13;
                 case DurationOfPeriodEnum.Month:
-                    return 12;
+                    return MonthsInYear;
                 case DurationOfPeriodEnum.Quarter:
                     return 4;
                 case DurationOfPeriodEnum.Year:

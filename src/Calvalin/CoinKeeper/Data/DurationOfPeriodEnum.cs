@@ -1,9 +1,8 @@
 namespace Calvalin.CoinKeeper.Data
 {
     /// <summary>
-    /// Length of a budget period, kept as a number in the settings and in sync messages
-    /// (Month = 3 is also written as a raw number). FiveDays and TenDays are the older names of
-    /// TwoWeeks and FourWeeks.
+    /// Length of a budget period, kept as a number in the settings and in sync messages.
+    /// FiveDays and TenDays are the older names of TwoWeeks and FourWeeks.
     /// </summary>
     public enum DurationOfPeriodEnum
     {

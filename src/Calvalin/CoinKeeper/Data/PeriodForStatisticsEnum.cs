@@ -1,8 +1,8 @@
 namespace Calvalin.CoinKeeper.Data
 {
     /// <summary>
-    /// Which periods statistics use, kept as a number in the settings and in sync messages
-    /// (WholeTime = 1 is also written as a raw number). CurrentPeriod means calendar months.
+    /// Which periods statistics use, kept as a number in the settings and in sync messages.
+    /// CurrentPeriod means calendar months.
     /// </summary>
     public enum PeriodForStatisticsEnum
     {

@@ -45,15 +45,15 @@ namespace Calvalin.CoinKeeper.Logic
                 case DurationOfPeriodEnum.Week:
                     // Example: start 1 Jan, date 15 Jan gives 14 days, 14 / 7 = 2, the third week
                     // (period numbers count from 0 at the start date).
-                    result = (int)Math.Floor(days / 7);
+                    result = (int)Math.Floor(days / DaysInAWeek);
                     break;
 
                 case DurationOfPeriodEnum.TwoWeeks:
-                    result = (int)Math.Floor(days / 14);
+                    result = (int)Math.Floor(days / DaysInTwoWeeks);
                     break;
 
                 case DurationOfPeriodEnum.FourWeeks:
-                    result = (int)Math.Floor(days / 28);
+                    result = (int)Math.Floor(days / DaysInFourWeeks);
                     break;
 
                 case DurationOfPeriodEnum.Month:
@@ -67,12 +67,12 @@ namespace Calvalin.CoinKeeper.Logic
                     double months = DateSpanCalculator.TotalMonth(periodStartsAt, date);
                     // Quarter is three month periods; 7 months from the start gives Floor(7 / 3) =
                     // 2.
-                    result = (int)Math.Floor(months / 3);
+                    result = (int)Math.Floor(months / MonthsInAQuarter);
                     break;
 
                 case DurationOfPeriodEnum.Year:
                     double totalMonths = DateSpanCalculator.TotalMonth(periodStartsAt, date);
-                    result = (int)Math.Floor(totalMonths / 12);
+                    result = (int)Math.Floor(totalMonths / MonthsInAYear);
                     break;
 
                 default:
@@ -125,7 +125,7 @@ namespace Calvalin.CoinKeeper.Logic
                 case DurationOfPeriodEnum.Week:
                     // Inverse of GetPeriodNumber: period 0 starts exactly at the start date,
                     // negative numbers step backwards.
-                    return periodStartsAt.AddDays(periodNumber * 7);
+                    return periodStartsAt.AddDays(periodNumber * DaysInAWeek);
                 case DurationOfPeriodEnum.TwoWeeks:
                     return periodStartsAt.AddDays(periodNumber * DaysInTwoWeeks);
                 case DurationOfPeriodEnum.FourWeeks:

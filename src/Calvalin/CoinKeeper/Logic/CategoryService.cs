@@ -481,10 +481,10 @@ namespace Calvalin.CoinKeeper.Logic
                 case DurationOfPeriodEnum.Week:
                     count = 2;
                     break;
-                case DurationOfPeriodEnum.FiveDays:
+                case DurationOfPeriodEnum.TwoWeeks:
                     count = 4;
                     break;
-                case DurationOfPeriodEnum.TenDays:
+                case DurationOfPeriodEnum.FourWeeks:
                     count = 6;
                     break;
                 case DurationOfPeriodEnum.Month:

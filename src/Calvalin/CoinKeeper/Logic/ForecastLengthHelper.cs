@@ -39,7 +39,7 @@ namespace Calvalin.CoinKeeper.Logic
 			{
 				// The default enum value means no forecast and maps to 0 months; any other
 				// unlisted value throws.
-				case default(ForecastLength):
+				case ForecastLength.None:
 					return 0;
 				case ForecastLength.Month1:
 					return 1;

@@ -858,13 +858,11 @@ namespace Calvalin.CoinKeeper.Logic
 
         public void MigrateToVersion18()
         {
-            // Raw numbers are written here instead of the enum values. They have to stay equal to
-            // Month and WholeTime, which is what the inline notes name.
-            SaveInt(3, "DurationOfPeriod"); // DurationOfPeriodEnum.Month
+            SaveInt((int)DurationOfPeriodEnum.Month, "DurationOfPeriod");
             // This writes the same default as Init, which also makes GetDate safe for
             // PeriodStartsAt on installs from before it existed.
             SaveDate(DefaultPeriodStartsAt, "PeriodStartsAt");
-            SaveInt(1, "PeriodForStatistics"); // PeriodForStatisticsEnum.WholeTime
+            SaveInt((int)PeriodForStatisticsEnum.WholeTime, "PeriodForStatistics");
 
             Save();
         }
