@@ -26,14 +26,16 @@ namespace Calvalin.Tests
             _ = TestLogic.Server;
             var test = TestLogic.Create();
             var currency = test.Logic.CurrencyService;
+            // A rates update left running by an earlier test may store the served rates too.
+            currency.CurrencyRates = new Dictionary<string, decimal>(currency.CurrencyRates) { ["EUR"] = 1.25m };
             var hongKong = currency.ConvertToAnotherCurrency(100, "HKD", "USD");
-            Assert.NotEqual(108m, currency.ConvertToAnotherCurrency(100, "EUR", "USD"));
 
             currency.UpdateRatesDelayed();
 
             var watch = Stopwatch.StartNew();
             decimal lastSaved;
-            while (!test.Logic.SettingsService.TryGetCurrency("BDT", out lastSaved) && watch.Elapsed < TimeSpan.FromSeconds(15))
+            while ((currency.ConvertToAnotherCurrency(100, "EUR", "USD") != 108m || !test.Logic.SettingsService.TryGetCurrency("BDT", out lastSaved))
+                && watch.Elapsed < TimeSpan.FromSeconds(15))
             {
                 Thread.Sleep(50);
             }
